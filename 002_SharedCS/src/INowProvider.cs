@@ -1,0 +1,12 @@
+using System;
+
+namespace SharedCS
+{
+    /// <summary>
+    /// An injectable clock for testable timestamps.
+    /// </summary>
+    public interface INowProvider
+    {
+        DateTime Now { get; }
+    }
+}

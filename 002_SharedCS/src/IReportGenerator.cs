@@ -1,0 +1,10 @@
+namespace SharedCS
+{
+    /// <summary>
+    /// Builds a report.
+    /// </summary>
+    public interface IReportGenerator
+    {
+        void    Generate();
+    }
+}

@@ -1,0 +1,7 @@
+namespace SharedCS.Scanner
+{
+	public interface IScanController
+	{
+		void DoScan();
+	}
+}
