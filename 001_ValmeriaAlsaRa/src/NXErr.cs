@@ -9,6 +9,8 @@ namespace Valmeria.AlsaRa
         /// Values are matched against native return codes, so existing numbers must not change.
         /// </summary>
         nxerrNoError = 0,
+        /// The name the wrapper compares results with; the same value as nxerrNoError.
+        nxerrOk = nxerrNoError,
         /// Internal error. Optimization may have already been started.
         nxerrAlreadyInitialized = 1,
         /// <summary>

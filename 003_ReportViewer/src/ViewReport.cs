@@ -109,11 +109,11 @@ namespace ReportViewer
         public void OpenEvaluationReportView(TextReader xmlReader, DetailedScanReportVersion enumReportVersion)
         {
             XtraReport report = null;
-            if (enumReportVersion == DetailedScanReportVersion.version1)
+            if (enumReportVersion == DetailedScanReportVersion.Version_1)
             {
                 report = new DetailedScan();
             }
-            else if (DetailedScanReportVersion.version2 == enumReportVersion)
+            else if (DetailedScanReportVersion.Version_2 == enumReportVersion)
             {
                 report = new DetailedScanV2();
                 DetailedScanV2.IsSinglePassReport = false;
@@ -126,11 +126,11 @@ namespace ReportViewer
             {
                 TextReader reader = ReportXmlTools.ProcessEvaluationReportXml(xmlReader);
                 dataSet.ReadXml(reader);
-                if (enumReportVersion == DetailedScanReportVersion.version1)
+                if (enumReportVersion == DetailedScanReportVersion.Version_1)
                 {
                     ((DetailedScan)report).DataSource = dataSet;
                 }
-                else if (DetailedScanReportVersion.version2 == enumReportVersion)
+                else if (DetailedScanReportVersion.Version_2 == enumReportVersion)
                 {
                     ((DetailedScanV2)report).DataSource = dataSet;
                 }
@@ -198,14 +198,14 @@ namespace ReportViewer
         /// </summary>
         public DetailedScanReportVersion detailedReportVersion(string xml)
         {
-            DetailedScanReportVersion reportVersion = DetailedScanReportVersion.none;
+            DetailedScanReportVersion reportVersion = DetailedScanReportVersion.Version_Unknown;
             if (xml.Contains("<DetailedScan>"))
             {
-                reportVersion = DetailedScanReportVersion.version1;
+                reportVersion = DetailedScanReportVersion.Version_1;
             }
             else if (xml.Contains("<DetailedScan2>"))
             {
-                reportVersion = DetailedScanReportVersion.version2;
+                reportVersion = DetailedScanReportVersion.Version_2;
             }
             return reportVersion;
         }

@@ -32,7 +32,7 @@ namespace SharedCS.FileTypes
         {
             // Loading goes through CloneFileExts instead of assigning the persisted collection
             // directly, unlike the save direction above.
-            _filetypesModel.SelectedFileExtensions = FileTypes.Model.FileTypesModel.CloneFileExts(_persistedFileTypes.SelectedFileExtensions);
+            _filetypesModel.SelectedFileExtensions = FileTypesModel.CloneFileExts(_persistedFileTypes.SelectedFileExtensions);
             _filetypesModel.IncludeReadOnlyFiles = _persistedFileTypes.IncludeReadOnlyFiles;
             _filetypesModel.IncludeFilesInZip = _persistedFileTypes.IncludeFilesInZip;
             // The older-than and newer-than bounds are copied without checking them against each

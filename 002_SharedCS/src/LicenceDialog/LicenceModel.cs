@@ -35,10 +35,10 @@ namespace SharedCS.LicenceDialog
                 try
                 {
                     string fileName = _iLicenceProvider.LicencePath;
-                    // CodeBase is a file URI; wrapping it in a Uri turns it into a local path, so
-                    // the licence is looked up next to the executing assembly.
-                    Uri uri = new Uri(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase));
-                    string licencePath = uri.LocalPath + "\\" + fileName;
+                    // CodeBase is a file URI; the Uri turns it into a local path, so the licence
+                    // is looked up next to the executing assembly.
+                    Uri uri = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+                    string licencePath = System.IO.Path.GetDirectoryName(uri.LocalPath) + "\\" + fileName;
                     // Throws if the licence file for the current language is missing; the
                     // exception is passed up to the presenter.
                     string rtfText = System.IO.File.ReadAllText(licencePath);

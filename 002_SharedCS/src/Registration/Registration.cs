@@ -1,5 +1,4 @@
 using System;
-using NXServer;
 using SharedCS.RegistrationEntry;
 using SharedCS.RegistrationEntry.Model;
 using System.Security.AccessControl;

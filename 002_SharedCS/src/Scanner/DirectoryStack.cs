@@ -115,7 +115,7 @@ namespace SharedCS.Scanner
 
                 // ...just to be safe check as a location that it definitely is
                 // a path to a directory.
-                if (loc.FolderType == FolderType.Directory &&
+                if (loc.FolderType == Location.RuleType.RootFolderPath &&
                     _filter.UseRootDirectory(dirInfo))
                 {
                     passFilter.Add(loc);

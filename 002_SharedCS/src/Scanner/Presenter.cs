@@ -153,10 +153,10 @@ namespace SharedCS.Scanner
         private bool IsLicenceValid()
         {
             AboutDetails about;
-            _regProductModel.GetAboutDetails(out about);
+            _regProductModel.GetAboutDetails(out about, false);
             // About can be null if database error... so perform null checks.
             if (about == null ||
-                about.RegistrationStatus == RegistrationStatusType.NotRegistered ||
+                about.RegistrationStatus == RegStatus.REGSTATUS_INVALID ||
                 !about.IsRegistered ||
                 about.IsRegistered && about.IsExpired)
             {
@@ -204,7 +204,7 @@ namespace SharedCS.Scanner
             if (
                     !_view.IsBackgroundWorkerScanBusy() &&
                     !_view.IsBackgroundWorkerAppBusy() &&
-                    _dataStorageCoordinator.IsScanFinished() &&
+                    _dataStorageCoordinator.IsScanFinished(false) &&
                     0 == _dataStorageCoordinator.GetCandidateFileUnproccessedCount()
                 )
             {
@@ -245,7 +245,7 @@ namespace SharedCS.Scanner
             else if (
                         !_view.IsBackgroundWorkerScanBusy() && 
                         !_view.IsBackgroundWorkerAppBusy() &&
-                        (!_dataStorageCoordinator.IsScanFinished() || 0 < _dataStorageCoordinator.GetCandidateFileUnproccessedCount())
+                        (!_dataStorageCoordinator.IsScanFinished(false) || 0 < _dataStorageCoordinator.GetCandidateFileUnproccessedCount())
                     )
             {
 				NowProvider now = new NowProvider();
@@ -269,7 +269,7 @@ namespace SharedCS.Scanner
 
                 // The scan worker restarts only if scanning was not finished; otherwise only the
                 // file processing worker is needed.
-                if (!_dataStorageCoordinator.IsScanFinished())
+                if (!_dataStorageCoordinator.IsScanFinished(false))
                 {
                     _view.SetBackgroundWorkerOnStartHandler(OnStartScanBackgroundWorker);
                     _view.SetBackgroundWorkerOnFinishedHandler(OnFinishedScanBackgroundWorker);
@@ -281,7 +281,7 @@ namespace SharedCS.Scanner
                     _view.SetBackgroundWorkerAppCancellation(true);
                     _view.RunBackgroundWorkerAppASync();
                 }
-                else if (_dataStorageCoordinator.IsScanFinished() && 0 < _dataStorageCoordinator.GetCandidateFileUnproccessedCount())
+                else if (_dataStorageCoordinator.IsScanFinished(false) && 0 < _dataStorageCoordinator.GetCandidateFileUnproccessedCount())
                 {
                     _view.SetBackgroundWorkerAppOnStartHandler(OnStartAppBackgroundWorker);
                     _view.SetBackgroundWorkerAppOnFinishedHandler(OnFinishedAppBackgroundWorker);
@@ -422,7 +422,7 @@ namespace SharedCS.Scanner
                     }
                 }
             }
-            else if (!_dataStorageCoordinator.IsScanFinished() && !_runAsService)
+            else if (!_dataStorageCoordinator.IsScanFinished(false) && !_runAsService)
             {
                 MessageBox.Show("Stopped scanning", "Video");
             }
@@ -461,7 +461,8 @@ namespace SharedCS.Scanner
             NXLogger.LogInfo("Aborting");
 
             // With a busy worker, cleanup is left to its finished handler, which sees _aborting;
-            // otherwise data is cleared here at once.
+            // otherwise (a paused run) the run is ended and reported here at once, as the finished
+            // handlers do for an abort.
             if ( isScanWorkerBusy || isAppWorkerBusy )
             {
                 _view.StopBackgroundWorkerScan();
@@ -469,6 +470,9 @@ namespace SharedCS.Scanner
             }
             else
             {
+                UInt64 endRunAbortingStatus = 2;
+                _jobDataAccessor.EndRun(now, endRunAbortingStatus);
+                _reportGenerator.Generate();
                 ClearData();
                 _statusView.SetStartButtonText("Start");
             }
@@ -617,7 +621,7 @@ namespace SharedCS.Scanner
                     isCompletedRun = true;
                 }
                 else if ( _userStoppedService && !_dataStorageCoordinator.DidRunFinishMidRun() 
-                    && _dataStorageCoordinator.IsScanFinished() )
+                    && _dataStorageCoordinator.IsScanFinished(false) )
                 {
                      isCompletedRun = true;
                 }

@@ -70,6 +70,9 @@ namespace SharedCS.Settings
 
         public bool HidContPDFDeletePrivateData { get; set; } = true;
 
+        public bool HidContWordRemove2007Compatibility { get; set; } = true;
+        public bool HidContExcelCleanExcessCellFormatting { get; set; } = true;
+
         /// <summary>
         /// PersistentGlobalSettings does not copy this value either. The default of 1000000 equals
         /// 1000 × 1000.

@@ -7,8 +7,6 @@ using System.Security;
 using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;
 using NLog;
-using SharedCS.Logging;
-using SharedCS.Reporting;
 using System.Collections.ObjectModel;
 using System.Management;
 

@@ -101,8 +101,9 @@ namespace SharedCS.About.Presenter
 
             url = URLPrefix + finalLanLangPart + URLBody;
 
-            // We add the prefix to the version number here.
-            version = string.Format(Properties.Resources.productVersionLabel, _strVersion);
+            // We add the prefix to the version number here; the label takes the major, minor and
+            // build numbers as separate arguments.
+            version = string.Format(Properties.Resources.productVersionLabel, _strVersion.Split('.'));
 
             // Passing false makes the model read saved data instead of a cached copy.
             bool useCachedData = false; // Always go to actual saved data on refreh.

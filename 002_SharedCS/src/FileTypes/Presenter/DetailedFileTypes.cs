@@ -87,7 +87,7 @@ namespace SharedCS.FileTypes.Presenter
                     // A category counts as checked only when the model reports All; any partial
                     // selection leaves the root unchecked, which keeps the tree consistent as
                     // described above.
-                    if (_model.GetFileTypeInclusionForCategory(category._category) == FileTypeInclusion.All)
+                    if (_model.GetFileTypeInclusionForCategory(category._category) == FileTypeInclusion.ALL)
                     {
                         toggleAll = true;
                         node.Checked = true;

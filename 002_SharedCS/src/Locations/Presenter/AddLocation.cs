@@ -9,7 +9,7 @@ namespace SharedCS.Locations.Presenter
     {
         #region Constructor
 
-        public AddLocation(IAddLocation iAddLocView, ILocations iLocModel, IResourceAccessor iResourcesAccessor)
+        public AddLocation(IAddLocation iAddLocView, Model.ILocations iLocModel, IResourceAccessor iResourcesAccessor)
         {
             _iAddLocView = iAddLocView;
             _iLocModel = iLocModel;
@@ -88,7 +88,7 @@ namespace SharedCS.Locations.Presenter
         #region Private Members
 
         private readonly IAddLocation _iAddLocView;
-        private readonly ILocations _iLocModel;
+        private readonly Model.ILocations _iLocModel;
         private readonly IResourceAccessor _iResourcesAccessor;
 
         #endregion

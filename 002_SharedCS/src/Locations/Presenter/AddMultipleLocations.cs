@@ -13,7 +13,7 @@ namespace SharedCS.Locations.Presenter
     {
         #region Constructor.
 
-        public AddMultipleLocations(IAddMultipleLocations iAddMultLocView, ILocations iLocModel, IResourceAccessor iResourcesAccessor)
+        public AddMultipleLocations(IAddMultipleLocations iAddMultLocView, Model.ILocations iLocModel, IResourceAccessor iResourcesAccessor)
         {
             _iAddMultLocView = iAddMultLocView;
             _iLocModel = iLocModel;
@@ -97,7 +97,7 @@ namespace SharedCS.Locations.Presenter
         #region Private Members
 
         private readonly IAddMultipleLocations _iAddMultLocView = null;
-        private readonly ILocations _iLocModel = null;
+        private readonly Model.ILocations _iLocModel = null;
         private readonly IResourceAccessor _iResourcesAccessor = null;
 
         #endregion

@@ -44,7 +44,7 @@ namespace SharedCS.Locations.Presenter
             // The path is converted to UNC form before it reaches the model, so stored paths share
             // one form.
             selPath = BasicPathUtils.EnsureUNCpath(selPath);
-            Location.RuleType type = isIncludePath ? Model.Location.RuleType.InclSubfolderRule : Model.Location.RuleType.ExclSubfolderRule;
+            Location.RuleType type = isIncludePath ? Location.RuleType.InclSubfolderRule : Location.RuleType.ExclSubfolderRule;
             _iLocModel.AddSinglePath(selPath, settingsProfID, filetypesProfID, type);
         }
 

@@ -14,7 +14,7 @@ namespace SharedCS.Locations.Presenter
         View.ILocations _iLocView;
         Model.ILocations _iLocModel;
         LocationsStateNotificationDelegate _notificationDelegate;
-        public List<Model.Location> LocationsList { get { return _iLocModel.CachedLocations; } }
+        public List<Location> LocationsList { get { return _iLocModel.CachedLocations; } }
 
         public Locations(View.ILocations iLocView, Model.ILocations iLocModel)
         {
@@ -29,11 +29,11 @@ namespace SharedCS.Locations.Presenter
         /// </summary>
         public void OnLocationsChanged()
         {
-            List<Model.Location> locations = _iLocModel.CachedLocations;
+            List<Location> locations = _iLocModel.CachedLocations;
             bool rootLocationsAreInactive = true;
             List<LocationDisplayable> locationsToDisplay = new List<LocationDisplayable>();
 
-            foreach (Model.Location loc in locations)
+            foreach (Location loc in locations)
             {
                 // Queries the file system once for each location, so refresh time grows with the
                 // number of entries.
@@ -42,7 +42,7 @@ namespace SharedCS.Locations.Presenter
                 LocationDisplayable locToDisplay = new LocationDisplayable(loc, _iLocModel.GetSettingsProfileNameFromId(loc.SettingsProfID), _iLocModel.GetFileTypesProfileNameFromId(loc.FiletypesProfID), exists);
                 locationsToDisplay.Add(locToDisplay);
 
-                if (loc.FolderType == Model.Location.RuleType.RootFolderPath && loc.IsActive)
+                if (loc.FolderType == Location.RuleType.RootFolderPath && loc.IsActive)
                 {
                     rootLocationsAreInactive = false;
                 }
@@ -61,7 +61,7 @@ namespace SharedCS.Locations.Presenter
                 // not include rules are shown as root nodes.
                 if (loc.Location.IsIncludedPath)
                 {
-                    if (loc.Location.FolderType == Model.Location.RuleType.InclSubfolderRule)
+                    if (loc.Location.FolderType == Location.RuleType.InclSubfolderRule)
                     {
                         _iLocView.AddInclSubfolderRuleToView(loc);
                     }
@@ -119,7 +119,7 @@ namespace SharedCS.Locations.Presenter
         public void OnLocationsSelectionChanged()
         {
             List<int> indices = _iLocView.GetLocationsListSelectedIndices();
-            List<Model.Location> locations = _iLocModel.CachedLocations;
+            List<Location> locations = _iLocModel.CachedLocations;
 
             _notificationDelegate.NotifySelectionSizeChange(indices.Count);
             _notificationDelegate.NotifyNumIncludedLocationsChanged(locations.Count);
@@ -135,8 +135,8 @@ namespace SharedCS.Locations.Presenter
                     _notificationDelegate.NotifyThatASinglePathIsSelectedWhichExistsOnTheFileSystem(false);
                 }
 
-                Model.Location loc = locations[indices[0]];
-                if (loc.FolderType == Model.Location.RuleType.RootFolderPath && _iLocModel.PathHasAtLeastOneSubfolder(loc.Path))
+                Location loc = locations[indices[0]];
+                if (loc.FolderType == Location.RuleType.RootFolderPath && _iLocModel.PathHasAtLeastOneSubfolder(loc.Path))
                 {
                     _notificationDelegate.NotifyThatASinglePathIsSelectedWhichIsRootPathWithSubfolders(true);
                 }
@@ -156,7 +156,7 @@ namespace SharedCS.Locations.Presenter
 
             // All() is true on an empty selection, but Any() then yields false, so both flags stay
             // false. A mixed selection that holds any non-root entry also leaves both false.
-            if (indices.All(i => locations[i].FolderType == Model.Location.RuleType.RootFolderPath))
+            if (indices.All(i => locations[i].FolderType == Location.RuleType.RootFolderPath))
             {
                 atLeastOneActiveRootLocIsSelected = indices.Any(i => locations[i].IsActive);
                 atLeastOneInactiveRootLocIsSelected = indices.Any(i => !locations[i].IsActive);

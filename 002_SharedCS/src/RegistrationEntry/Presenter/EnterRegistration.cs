@@ -1,7 +1,6 @@
 using System;
 using SharedCS.RegistrationEntry.Model;
 using SharedCS.RegistrationEntry.View;
-using NXServer;
 
 namespace SharedCS.RegistrationEntry.Presenter
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
-using NXServer;
 
 namespace SharedCS.Report.Dialog
 {

@@ -7,13 +7,13 @@ namespace SharedCS.Scanner.Model {
     /// sharing this connection can serialise their access to it.
     /// </summary>
     public class DBConnection {
-        private IDbConnection _conn;
+        private SQLiteConnection _conn;
         private readonly object _lockObj = new object();
         public object LockObj {
             get { return _lockObj; }
         }
 
-        public IDbConnection Connection {
+        public SQLiteConnection Connection {
             get { return _conn; }
         }
 

@@ -45,7 +45,7 @@ namespace SharedCS.Scanner.Model
 
           // Only a finished or aborted job closes off its leftover files; other statuses leave
           // them untouched.
-          if ((ulong)JobStatus.Finished == job_status || (ulong)JobStatus.Aborted == job_status)
+          if ((ulong)JobStatus.RunCompleted == job_status || (ulong)JobStatus.RunAborted == job_status)
           {
             // finish unfinished files
             var id_and_status = new Dictionary<ulong, ulong>();
@@ -74,7 +74,7 @@ namespace SharedCS.Scanner.Model
             {
               // A file that was in process keeps its recorded start time; any other unfinished
               // file gets start and end set to the same moment.
-              if ((ulong)ProcessState.InProcess == item.Value)
+              if ((ulong)ProcessState.Processing == item.Value)
               {
                 cmd.CommandText = @"UPDATE CandidateFileVector 
                   SET process_status = @process_status, opt_status = @opt_status, 

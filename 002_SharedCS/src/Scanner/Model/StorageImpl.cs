@@ -1,7 +1,5 @@
 using SharedCS.BaseCounters;
-using SharedCS.File_Finding;
 using SharedCS.FileTypes;
-using SharedCS.Image_Optimizing;
 using SharedCS.Utility;
 using System;
 using System.Collections.Generic;

@@ -2,20 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using NXServer;
 
 namespace SharedCS.Report.MVPs.Presenter
 {
-    /// <summary>
-    /// A report viewer pairs a test on the report name with the view that opens that kind of
-    /// report.
-    /// </summary>
-    public interface IReportViewer
-    {
-        void ShowReport(MVPs.Model.IDetailedScanReports model, String reportName, IViewReport iViewReport);
-        bool CanViewReport(String report);
-    }
-
     /// <summary>
     /// Holds viewers in the order they were added; the first whose CanViewReport accepts a name
     /// wins.
@@ -273,7 +262,7 @@ namespace SharedCS.Report.MVPs.Presenter
                 var reportReader = new System.IO.StringReader(report);
                 // An evaluation-utility report opens in the single-pass view when the state allows
                 // single-pass, and in the evaluation view otherwise.
-                if (Model.ReportType.EvaluationUtility == _reportsModel.ReportType)
+                if (Model.ReportType.DetailedScanEvaluation == _reportsModel.ReportType)
                 {
                     if(_applicationState.StateOKToDisplaySinglePassReport())
                     {

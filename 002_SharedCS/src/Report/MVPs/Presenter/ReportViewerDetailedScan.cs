@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.IO;
 
-using SharedCS.ReportViewSevices;
-using SharedCS.Util;
 using SharedCS.Report.MVPs.Model;
 using NLog;
 
@@ -13,7 +11,7 @@ namespace SharedCS.Report.MVPs.Presenter
     {
         public void ShowReport(IDetailedScanReports model, string reportName, IViewReport iViewReport)
         {
-            string strXML = model.GetDetailedScanReportXML(reportName);
+            string strXML = model.GetReportXML(reportName);
             // The version is read from the XML before the view is opened, so the viewer gets both
             // together.
             DetailedScanReportVersion version = iViewReport.detailedReportVersion(strXML);

@@ -1,0 +1,15 @@
+using System;
+
+namespace SharedCS
+{
+    /// <summary>
+    /// The real clock behind INowProvider.
+    /// </summary>
+    public class NowProvider : INowProvider
+    {
+        public DateTime Now
+        {
+            get { return DateTime.Now; }
+        }
+    }
+}
