@@ -40,13 +40,13 @@ namespace SharedCS.FileTypes
         /// </summary>
         public void OnShowDialog(string profileName)
         {
-            // Handlers are attached only when the view was null or the presenter was just created,
-            // so repeated calls do not attach them twice.
+            // Handlers are attached only when the presenter was just created, so repeated calls
+            // do not attach them twice. Without a view there is nothing to show.
             bool bAttachHandlers = false;
 
             if (_detailedFileTypesView == null)
             {
-                bAttachHandlers = true;
+                return;
             }
 
             // Created once and reused, so SetUpTrees runs only on the first show with the first

@@ -89,9 +89,9 @@ namespace SharedCS.FileTypes
         {
             _currentProfileNameIdPair = new ProfileNameIdPair(profileName, null);
 
-            // An empty name or the settings default name both mean default values, and the current
+            // An empty name or the file types default name both mean default values, and the current
             // pair keeps a null ID.
-            if (profileName.Length == 0 || profileName == Properties.Resources.SettingsDefaultProfileString)
+            if (profileName.Length == 0 || profileName == Properties.Resources.FileTypesDefaultProfileString)
             {
                 RestoreDefaultValues();
                 return true;

@@ -34,13 +34,12 @@ namespace SharedCS.Settings
 
         private void InitialiseSettingsDialog()
         {
-            // The presenter is created before the null check on the view, so it can be built with
-            // a null view.
-            if (_settingsDlgPresenter == null)
-                _settingsDlgPresenter = new DetailedSettings(_settingsDlg, _model);
-
+            // Without a view there is nothing to present, so no presenter is built.
             if (_settingsDlg == null)
                 return;
+
+            if (_settingsDlgPresenter == null)
+                _settingsDlgPresenter = new DetailedSettings(_settingsDlg, _model);
 
             // Only the cancel event goes through this class, so it can be raised again to this
             // class's own subscribers; every other event goes straight to the presenter.

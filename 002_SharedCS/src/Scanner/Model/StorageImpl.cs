@@ -272,10 +272,11 @@ namespace SharedCS.Scanner.Model
                         // Re-reads the id so that a newly inserted type gets its assigned value.
                         type_id = Convert.ToUInt64(cmd.ExecuteScalar());
 
-                        // This counts all rows for the run, of any type. Zero means no counter row
-                        // has been written for this run yet.
-                        cmd.CommandText = "SELECT COUNT(1) FROM FileCounter WHERE run_id = @run_id";
+                        // This counts the rows of this type for the run. Zero means no counter row
+                        // of this type has been written for this run yet.
+                        cmd.CommandText = "SELECT COUNT(1) FROM FileCounter WHERE run_id = @run_id AND type_id = @type_id";
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@run_id", job_id);
+                        ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@type_id", type_id);
                         ulong rowCount = Convert.ToUInt64(cmd.ExecuteScalar());
 
                         // If either the FileCounter type was inserted and/or there are no rows in FileCounter (for this run) 
@@ -803,13 +804,13 @@ namespace SharedCS.Scanner.Model
                         // Files whose status is above FilterSuccess are stored as already
                         // Processed, so they are never handed out by GetNextCandidateFile and
                         // never counted as pending.
-                        int processed = fileStatus.Status > FileCounterGroups.Groups.FilterSuccess ? ProcessState.Processed : ProcessState.Unprocessed;
+                        int processed = fileStatus.Status > (long)FileCounterGroups.Groups.FilterSuccess ? (int)ProcessState.Processed : (int)ProcessState.Unprocessed;
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@process_status", processed);
                         cmd.ExecuteNonQuery();
 
                         // Only an exact FilterSuccess counts as selected. The statuses above it
                         // counted as rejected.
-                        if (FileCounterGroups.Groups.FilterSuccess == fileStatus.Status)
+                        if ((long)FileCounterGroups.Groups.FilterSuccess == fileStatus.Status)
                         {
                             ++candidateFileCount; // because the filter succeeded the file was selected, so increase this count
                         }
@@ -915,7 +916,7 @@ namespace SharedCS.Scanner.Model
         private string GetOptStatusName(ulong process_status, ulong opt_status)
         {
             string optStatusName = null;
-            if (ProcessState.Processed == process_status)
+            if ((ulong)ProcessState.Processed == process_status)
             {
                 if (opt_status == 0) // success 
                 {
