@@ -267,6 +267,116 @@ namespace ReportViewer
             }
             base.Dispose(disposing);
         }
+
+        #region Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            DevExpress.XtraCharts.Series series1 = new DevExpress.XtraCharts.Series();
+            DevExpress.XtraCharts.Series series2 = new DevExpress.XtraCharts.Series();
+            DevExpress.XtraCharts.Series series3 = new DevExpress.XtraCharts.Series();
+            DevExpress.XtraCharts.Series series4 = new DevExpress.XtraCharts.Series();
+            DevExpress.XtraCharts.Series series5 = new DevExpress.XtraCharts.Series();
+            this.Detail = new DevExpress.XtraReports.UI.DetailBand();
+            this.TopMargin = new DevExpress.XtraReports.UI.TopMarginBand();
+            this.BottomMargin = new DevExpress.XtraReports.UI.BottomMarginBand();
+            this.xrChart1 = new DevExpress.XtraReports.UI.XRChart();
+            this.xrChart2 = new DevExpress.XtraReports.UI.XRChart();
+            this.xrChart3 = new DevExpress.XtraReports.UI.XRChart();
+            this.evaluationSubReport = new DevExpress.XtraReports.UI.XRSubreport();
+            this.xrSubreport1 = new DevExpress.XtraReports.UI.XRSubreport();
+            this.xrSubreportUnsupported = new DevExpress.XtraReports.UI.XRSubreport();
+            this.xrSubreportSkippedErrors = new DevExpress.XtraReports.UI.XRSubreport();
+            this.xrSubreport2 = new DevExpress.XtraReports.UI.XRSubreport();
+            ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
+            // 
+            // Detail
+            // 
+            this.Detail.Controls.AddRange(new DevExpress.XtraReports.UI.XRControl[] {
+            this.xrChart1,
+            this.xrChart2,
+            this.xrChart3,
+            this.evaluationSubReport,
+            this.xrSubreport1,
+            this.xrSubreportUnsupported,
+            this.xrSubreportSkippedErrors,
+            this.xrSubreport2});
+            this.Detail.Name = "Detail";
+            // 
+            // TopMargin
+            // 
+            this.TopMargin.Name = "TopMargin";
+            // 
+            // BottomMargin
+            // 
+            this.BottomMargin.Name = "BottomMargin";
+            // 
+            // xrChart1
+            // 
+            this.xrChart1.Name = "xrChart1";
+            series1.Name = "Data Overview";
+            series1.View = DevExpress.XtraCharts.ViewType.Pie;
+            this.xrChart1.Series.AddRange(new DevExpress.XtraCharts.Series[] {
+            series1});
+            // 
+            // xrChart2
+            // 
+            this.xrChart2.Name = "xrChart2";
+            series2.Name = "Before";
+            series3.Name = "After";
+            this.xrChart2.Series.AddRange(new DevExpress.XtraCharts.Series[] {
+            series2,
+            series3});
+            // 
+            // xrChart3
+            // 
+            this.xrChart3.Name = "xrChart3";
+            series4.Name = "After";
+            series5.Name = "Before";
+            this.xrChart3.Series.AddRange(new DevExpress.XtraCharts.Series[] {
+            series4,
+            series5});
+            // 
+            // evaluationSubReport
+            // 
+            this.evaluationSubReport.Name = "evaluationSubReport";
+            this.evaluationSubReport.ReportSource = new DevExpress.XtraReports.UI.XtraReport();
+            // 
+            // xrSubreport1
+            // 
+            this.xrSubreport1.Name = "xrSubreport1";
+            this.xrSubreport1.ReportSource = new DevExpress.XtraReports.UI.XtraReport();
+            // 
+            // xrSubreportUnsupported
+            // 
+            this.xrSubreportUnsupported.Name = "xrSubreportUnsupported";
+            this.xrSubreportUnsupported.ReportSource = new DevExpress.XtraReports.UI.XtraReport();
+            // 
+            // xrSubreportSkippedErrors
+            // 
+            this.xrSubreportSkippedErrors.Name = "xrSubreportSkippedErrors";
+            this.xrSubreportSkippedErrors.ReportSource = new DevExpress.XtraReports.UI.XtraReport();
+            // 
+            // xrSubreport2
+            // 
+            this.xrSubreport2.Name = "xrSubreport2";
+            this.xrSubreport2.ReportSource = new DevExpress.XtraReports.UI.XtraReport();
+            // 
+            // DetailedScan
+            // 
+            this.Bands.AddRange(new DevExpress.XtraReports.UI.Band[] {
+            this.Detail,
+            this.TopMargin,
+            this.BottomMargin});
+            this.Name = "DetailedScan";
+            ((System.ComponentModel.ISupportInitialize)(this)).EndInit();
+        }
+
+        #endregion
         public DetailedScan()
         {
             InitializeComponent();

@@ -200,7 +200,7 @@ static int transcode(NXOpt *h, FILE *fin, FILE *fout, progress_cb progress, canc
 
     w = d.image_width;
     ht = d.image_height;
-    if ((long)w < h->MinPixelSizeJPEG && (long)ht < h->MinPixelSizeJPEG) {
+    if ((long)w * (long)ht < h->MinPixelSizeJPEG) {
         status = ST_JPEG_TOO_SMALL;
         goto done;
     }
