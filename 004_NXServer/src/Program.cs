@@ -6,7 +6,7 @@ using SharedCS.LicenceDialog;
 
 namespace NXServer
 {
-    static class Program
+    public static class Program
     {
         public const string ProductName = "AlsaRa File Server";
         public const string Copyright = "Copyright © Valmeria";
