@@ -19,13 +19,23 @@ namespace Tests
             HashSet<Form> handled = new HashSet<Form>();
             Exception failure = null;
             Timer timer = new Timer { Interval = 50 };
+            DateTime limit = DateTime.Now.AddSeconds(60);
             timer.Tick += (s, e) =>
             {
+                if (DateTime.Now > limit)
+                {
+                    failure = failure ?? new TimeoutException("no dialog to answer");
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        form.Close();
+                    return;
+                }
                 Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !handled.Contains(f));
                 if (queue.Count == 0 || top == null || !top.Modal && !IsMessageBox(top))
                 {
                     return;
                 }
+                // A dialog is answered again only after a dialog above it was answered and closed.
+                handled.Clear();
                 handled.Add(top);
                 timer.Stop();
                 try
@@ -48,6 +58,9 @@ namespace Tests
             {
                 timer.Stop();
                 timer.Dispose();
+                // Takes in the quit message that Application.Exit posts when the program gives up,
+                // which would otherwise end the next dialog at once.
+                Application.DoEvents();
             }
             if (failure != null)
             {
@@ -57,21 +70,15 @@ namespace Tests
         }
 
         /// <summary>
-        /// Runs the action until the condition holds, keeping the window's messages flowing, and
-        /// answers any message box that shows meanwhile with the given step.
+        /// Keeps the window's messages flowing until the condition holds.
         /// </summary>
-        public static void WaitFor(Func<bool> condition, Action<Form> onMessageBox = null, int seconds = 60)
+        public static void WaitFor(Func<bool> condition, int seconds = 120)
         {
             DateTime limit = DateTime.Now.AddSeconds(seconds);
             while (!condition())
             {
                 Assert.True(DateTime.Now < limit, "timed out");
                 Application.DoEvents();
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && IsMessageBox(f));
-                if (box != null)
-                {
-                    (onMessageBox ?? (f => f.Close()))(box);
-                }
                 System.Threading.Thread.Sleep(20);
             }
         }
@@ -108,11 +115,44 @@ namespace Tests
             return null;
         }
 
-        public static void Click(Control parent, string text)
+        public static Button Button(Control parent, string text)
         {
             Button button = Find<Button>(parent, b => b.Text == text);
             Assert.True(button != null, "no button " + text);
-            button.PerformClick();
+            return button;
+        }
+
+        /// <summary>
+        /// Presses the button and returns when its work is done.
+        /// </summary>
+        public static void Press(Control parent, string text)
+        {
+            Button(parent, text).PerformClick();
+        }
+
+        /// <summary>
+        /// Presses the button once the current step has returned, for a button that opens another
+        /// dialog or closes this one.
+        /// </summary>
+        public static void PressLater(Control parent, string text)
+        {
+            Button button = Button(parent, text);
+            parent.BeginInvoke(new Action(button.PerformClick));
+        }
+
+        public static string Texts(Control parent)
+        {
+            return string.Join("|", AllControls(parent).Select(c => c.Text));
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
         }
     }
 }

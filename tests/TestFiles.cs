@@ -30,15 +30,29 @@ namespace Tests
         {
             string path = Path.Combine(folder, name);
             Random random = new Random(width);
-            using (Bitmap bitmap = new Bitmap(width, height))
+            using (Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format24bppRgb))
             {
-                for (int y = 0; y < height; y++)
-                    for (int x = 0; x < width; x++)
-                        bitmap.SetPixel(x, y, Color.FromArgb((x + random.Next(40)) % 256, (y + random.Next(40)) % 256, random.Next(256)));
+                BitmapData data = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+                byte[] pixels = new byte[data.Stride * height];
+                random.NextBytes(pixels);
+                for (int i = 0; i < pixels.Length; i++)
+                    pixels[i] = (byte)(pixels[i] / 4 + (i / 3 % width) / 8);
+                System.Runtime.InteropServices.Marshal.Copy(pixels, 0, data.Scan0, pixels.Length);
+                bitmap.UnlockBits(data);
                 ImageCodecInfo codec = ImageCodecInfo.GetImageEncoders().First(c => c.MimeType == "image/jpeg");
                 EncoderParameters parameters = new EncoderParameters(1);
                 parameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 98L);
                 bitmap.Save(path, codec, parameters);
+            }
+            return path;
+        }
+
+        public static string Png(string folder, string name)
+        {
+            string path = Path.Combine(folder, name);
+            using (Bitmap bitmap = new Bitmap(300, 200))
+            {
+                bitmap.Save(path, ImageFormat.Png);
             }
             return path;
         }

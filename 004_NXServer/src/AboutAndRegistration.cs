@@ -18,11 +18,6 @@ namespace NXServer
         public Registration Registration { get; }
         public AboutMVPDelegate About { get; }
 
-        /// <summary>
-        /// The registration entry dialog most recently opened from the About box.
-        /// </summary>
-        public EnterRegistrationDlg LastEnterRegistrationDlg { get; private set; }
-
         public AboutAndRegistration(IResourceAccessor resources)
         {
             _resources = resources;
@@ -49,7 +44,6 @@ namespace NXServer
             EnterRegistration presenter = new EnterRegistration(dlg, Registration, _resources);
             dlg.RegisterClicked += presenter.OnDoRegistration;
             dlg.CancelClicked += presenter.OnCancelRegistration;
-            LastEnterRegistrationDlg = dlg;
             presenter.OnEnterRegistrationCode();
         }
 

@@ -73,8 +73,6 @@ namespace NXServer
             RegisterClicked?.Invoke(name, code);
         }
 
-        public string Warning { get { return _warningLabel.Text; } }
-
         public void ShowEnterRegistrationView() { ShowDialog(); }
 
         public void CloseDialog() { Close(); }
@@ -90,15 +88,5 @@ namespace NXServer
         public void SetHyperlinkText(string text) { _helpLink.Text = text; }
 
         public void SetInformationTextVisibility(bool isVisible) { _informationLabel.Visible = isVisible; }
-
-        /// <summary>
-        /// Fills the fields and presses Register, as a user would.
-        /// </summary>
-        public void Register(string name, string code)
-        {
-            _nameEdit.Text = name;
-            _codeEdit.Text = code;
-            _registerButton.PerformClick();
-        }
     }
 }

@@ -380,7 +380,17 @@ namespace NXServer
         private void OnServiceAccount()
         {
             ServiceConfigDlg dlg = new ServiceConfigDlg(_resourceAccessor, string.Empty);
-            ServiceConfig presenter = new ServiceConfig(dlg, new ServiceConfigModel(ScannerService.Name, new ServiceController(ScannerService.Name), null));
+            ServiceConfigModel model = new ServiceConfigModel(ScannerService.Name, new ServiceController(ScannerService.Name), null);
+            ServiceConfig presenter = new ServiceConfig(dlg, model);
+            try
+            {
+                presenter.Username = model.ServiceUserName;
+            }
+            catch (WindowsServiceException)
+            {
+                // The service cannot be read (no WMI under Mono): it runs as the user who starts it.
+                presenter.Username = Environment.UserName;
+            }
             dlg.SaveServiceConfig += presenter.OnSaveServiceConfig;
             presenter.OnChangeServiceConfig();
         }

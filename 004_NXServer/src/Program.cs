@@ -1,4 +1,5 @@
 using System;
+using System.ServiceProcess;
 using System.Windows.Forms;
 using SharedCS;
 using SharedCS.Configuration;
@@ -13,14 +14,20 @@ namespace NXServer
 
         /// <summary>
         /// Started with /testcredentials (by the service account check) the program exits at once.
-        /// Otherwise the licence must be agreed and the product registered before the main window
-        /// opens.
+        /// Started by mono-service, which calls Main in an application domain of its own, the
+        /// program runs as the service. Otherwise the licence must be agreed and the product
+        /// registered before the main window opens.
         /// </summary>
         [STAThread]
         static int Main(string[] args)
         {
             if (Array.IndexOf(args, "/testcredentials") >= 0)
             {
+                return 0;
+            }
+            if (!AppDomain.CurrentDomain.IsDefaultAppDomain())
+            {
+                ServiceBase.Run(new ScannerService());
                 return 0;
             }
 

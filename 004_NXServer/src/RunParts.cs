@@ -151,8 +151,14 @@ namespace NXServer
                 while (WaitForCandidate())
                 {
                     CandidateFile candidate = _storage.GetNextCandidateFile();
-                    // The scanner announces one more candidate than it found once it has finished.
-                    if (candidate.IsNull || !Process(optimizer, candidate))
+                    // The scanner announces one more candidate than it found once it has finished;
+                    // a count left from an earlier run that was stopped finds no file either.
+                    if (candidate.IsNull)
+                    {
+                        if (IsRunDone())
+                            break;
+                    }
+                    else if (!Process(optimizer, candidate))
                     {
                         break;
                     }
@@ -160,16 +166,25 @@ namespace NXServer
             }
         }
 
+        /// <summary>
+        /// False when the run is paused or stopped, or when nothing is left to wait for: a resumed
+        /// run whose scan had already finished gets no closing announcement.
+        /// </summary>
         private bool WaitForCandidate()
         {
             while (!_presenter.AppSemaphore.WaitOne(200))
             {
-                if (_presenter.IsAppCancellationPending())
+                if (_presenter.IsAppCancellationPending() || IsRunDone())
                 {
                     return false;
                 }
             }
             return !_presenter.IsAppCancellationPending();
+        }
+
+        private bool IsRunDone()
+        {
+            return _storage.IsScanFinished(false) && _storage.GetCandidateFileUnproccessedCount() == 0;
         }
 
         /// <summary>

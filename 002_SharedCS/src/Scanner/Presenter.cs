@@ -187,6 +187,12 @@ namespace SharedCS.Scanner
         {
             NXLogger.LogTrace("Entering: OnStart()");
 
+            // A service does not scan while the product is unregistered or its licence expired.
+            if (_runAsService && !IsLicenceValid())
+            {
+                return;
+            }
+
             // Flags are reset on every press, including a pause press; the pause branch below sets
             // _pausing again.
             _aborting = false;

@@ -112,12 +112,14 @@ namespace SharedCS.ServiceConfig {
         /// Values not listed here leave the dialog unchanged.
         /// </summary>
         public void ShowWarning(ServiceConfigWarning warning) {
+            // The account tried, as Save sends it.
+            string userName = checkLocalSystem.Checked ? "LocalSystem" : userNameTextEdit.Text;
             switch(warning) {
                 case ServiceConfigWarning.AccessDeniedCurrentUser:
-                    ShowWarning(SharedCS.Properties.Resources.ServiceConfigWarningAccessDeniedCurrentUser);
+                    ShowWarning(string.Format(SharedCS.Properties.Resources.ServiceConfigWarningAccessDeniedCurrentUser, userName, Environment.UserName));
                     break;
                 case ServiceConfigWarning.AccessDeniedServiceAccount:
-                    ShowWarning(SharedCS.Properties.Resources.ServiceConfigWarningAccessDeniedServiceAccount);
+                    ShowWarning(string.Format(SharedCS.Properties.Resources.ServiceConfigWarningAccessDeniedServiceAccount, userName));
                     break;
                 case ServiceConfigWarning.InvalidAccount:
                     ShowWarning(SharedCS.Properties.Resources.ServiceConfigWarningInvalidAccount);
@@ -194,7 +196,7 @@ namespace SharedCS.ServiceConfig {
             if(!checkLocalSystem.Checked && passwordTextEdit.Text != confirmPasswordTextEdit.Text)
                 ShowWarning(SharedCS.Properties.Resources.PasswordsDoNotMatch);
             else if(!checkLocalSystem.Checked && userNameTextEdit.Text == "") {
-                ShowWarning(SharedCS.Properties.Resources.ServiceConfigWarningInvalidUserName);
+                ShowWarning(string.Format(SharedCS.Properties.Resources.ServiceConfigWarningInvalidUserName, userNameTextEdit.Text));
             } else {
                 HideWarning();
             }

@@ -18,6 +18,7 @@ namespace SharedCS.ServiceConfig.Model {
         public event PipeErrorNotification PipeError;
 
         private WindowsService _windowsService;
+        private readonly string _serviceName;
         private System.ServiceProcess.ServiceController _svc;
         /// <summary>
         /// Limit for each stop or start wait. Exceeding it makes WaitForStatus throw a timeout
@@ -27,15 +28,28 @@ namespace SharedCS.ServiceConfig.Model {
         private System.Threading.ManualResetEvent _pipeConnectedEvent;
 
         public ServiceConfigModel(string strServiceName, System.ServiceProcess.ServiceController svc, ManualResetEvent pipeConnectedEvent) {
-            _windowsService = new WindowsService(strServiceName);
+            _serviceName = strServiceName;
             _svc = svc;
             _pipeConnectedEvent = pipeConnectedEvent;
         }
 
+        /// <summary>
+        /// Asked for on first use, not on construction, so that the dialog opens even when the
+        /// service cannot be read (WindowsService reads it on construction and throws
+        /// WindowsServiceException).
+        /// </summary>
+        private WindowsService Service {
+            get {
+                if(_windowsService == null)
+                    _windowsService = new WindowsService(_serviceName);
+                return _windowsService;
+            }
+        }
+
         public string ServiceUserName {
             get {
-                _windowsService.Refresh();
-                return _windowsService.UserName;
+                Service.Refresh();
+                return Service.UserName;
             }
         }
 
@@ -63,10 +77,10 @@ namespace SharedCS.ServiceConfig.Model {
             startInfo.UserName = userParts.Length == 2 ? userParts[1] : userParts[0];
             startInfo.Domain = userParts.Length == 2 ? userParts[0] : ".";
 
-            _windowsService.Refresh();
             try
             {
-                startInfo.FileName = _windowsService.ExePath;
+                Service.Refresh();
+                startInfo.FileName = Service.ExePath;
                 // The service executable is started as the given account. Only whether the process
                 // can be started is used; the exit code is ignored, and the wait has no timeout.
                 startInfo.Arguments = "/testcredentials";
@@ -93,6 +107,12 @@ namespace SharedCS.ServiceConfig.Model {
                         throw;
                 }
             }
+            catch(WindowsServiceException)
+            {
+                // The service cannot be read (missing, refused, or no WMI as under Mono), so the
+                // current user cannot change it either.
+                return ServiceConfigResult.AccessDeniedCurrentUser;
+            }
             return ServiceConfigResult.NoError;
         }
 
@@ -100,7 +120,7 @@ namespace SharedCS.ServiceConfig.Model {
         {
             try
             {
-                _windowsService.SetCredentials(userName, password);
+                Service.SetCredentials(userName, password);
             }
             catch(WindowsServiceException wse)
             {
@@ -112,6 +132,9 @@ namespace SharedCS.ServiceConfig.Model {
                     case WindowsServiceException.ReasonCode.InvalidAccount:
                         return ServiceConfigResult.InvalidAccount;
                     default:
+                        // A service that could not be read is treated as in CheckServiceCredentials.
+                        if(_windowsService == null)
+                            return ServiceConfigResult.AccessDeniedCurrentUser;
                         throw;
                 }
             }
