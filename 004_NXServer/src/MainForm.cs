@@ -370,12 +370,10 @@ namespace NXServer
                 dlg.OpenSelectedReport += presenter.OnOpenSelectedReport;
                 dlg.DeleteSelectedReports += presenter.OnDeleteSelectedReports;
                 dlg.OpenDoubleClickedReport += presenter.OnOpenDoubleClickedReport;
-                LastReportsDlg = dlg;
+                dlg.SelectionChanged += presenter.OnSelectionChanged;
                 return presenter;
             }
         }
-
-        public QuickScanReportsDlg LastReportsDlg { get; private set; }
 
         private void OnServiceAccount()
         {

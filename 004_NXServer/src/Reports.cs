@@ -136,7 +136,7 @@ namespace NXServer
         {
             RunResults run = RunResults.ReadLatest(_db);
             Directory.CreateDirectory(DetailedScanReports.Folder);
-            string name = "sp_" + run.End.ToString("yyyyMMdd_HHmmss_fff", CultureInfo.InvariantCulture) + ".xml";
+            string name = string.Format(CultureInfo.InvariantCulture, "sp_{0:yyyyMMdd_HHmmss}_{1}.xml", run.End, run.RunId);
             File.WriteAllText(Path.Combine(DetailedScanReports.Folder, name), ToXml(run));
         }
 
@@ -233,17 +233,19 @@ namespace NXServer
         }
 
         /// <summary>
-        /// Display names, with the time each run ended, mapped to the report file names.
+        /// Display names, with the time each run ended and its number, mapped to the report file
+        /// names (sp_yyyyMMdd_HHmmss_run.xml).
         /// </summary>
         public Dictionary<string, string> GenerateUserFriendlyReportNames(List<string> names)
         {
             Dictionary<string, string> friendly = new Dictionary<string, string>();
             foreach (string name in names)
             {
+                string[] parts = Path.GetFileNameWithoutExtension(name).Split('_');
                 DateTime ended;
-                string display = DateTime.TryParseExact(name.Substring(3, Math.Min(name.Length - 3, 19)), "yyyyMMdd_HHmmss_fff",
+                string display = parts.Length == 4 && DateTime.TryParseExact(parts[1] + parts[2], "yyyyMMddHHmmss",
                     CultureInfo.InvariantCulture, DateTimeStyles.None, out ended)
-                    ? "Optimization report " + ended.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) : name;
+                    ? string.Format(CultureInfo.InvariantCulture, "Optimization report {0:yyyy-MM-dd HH:mm:ss} (run {1})", ended, parts[3]) : name;
                 friendly[display] = name;
             }
             return friendly;

@@ -167,6 +167,7 @@ namespace DevExpress.XtraTreeList
         /// <summary>Raised when the user checks or unchecks a node (not when code sets Checked).</summary>
         public event NodeEventHandler AfterCheckNode;
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
+        public event EventHandler SelectionChanged;
 
         public void BeginInit() { }
         public void EndInit() { }
@@ -243,6 +244,7 @@ namespace DevExpress.XtraTreeList
             var old = _focused;
             _focused = node;
             FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, node));
+            SelectionChanged?.Invoke(this, EventArgs.Empty);
         }
 
         static IEnumerable<TreeListNode> All(TreeListNodes nodes) => nodes.SelectMany(n => new[] { n }.Concat(All(n.Nodes)));

@@ -16,6 +16,7 @@ namespace SharedCS.Report.Dialog
         public event ReportsDlgEventHandler OpenSelectedReport;
         public event ReportsDlgEventHandler DeleteSelectedReports;
         public event OpenDoubleClickedReportHandler OpenDoubleClickedReport;
+        public event ReportsDlgEventHandler SelectionChanged;
         #endregion
 
         public QuickScanReportsDlg(IResourceAccessor iResourceAccessor) : base(iResourceAccessor)
@@ -106,6 +107,11 @@ namespace SharedCS.Report.Dialog
             {
                 DeleteSelectedReports.Invoke();
             }
+        }
+
+        private void treeListReports_SelectionChanged(object sender, EventArgs e)
+        {
+            SelectionChanged?.Invoke();
         }
 
         /// <summary>
@@ -204,6 +210,7 @@ namespace SharedCS.Report.Dialog
             this.treeListReports.OptionsView.ShowRoot = false;
             this.treeListReports.OptionsView.ShowVertLines = false;
             this.treeListReports.DoubleClick += new System.EventHandler(this.treeListReports_DoubleClick);
+            this.treeListReports.SelectionChanged += new System.EventHandler(this.treeListReports_SelectionChanged);
             // 
             // reportsColumn
             // 

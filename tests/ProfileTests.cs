@@ -1,0 +1,94 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using NXServer;
+using SharedCS.Locations.View;
+using Xunit;
+
+namespace Tests
+{
+    public class ProfileTests
+    {
+        private static void NewProfile(MainForm main, string profiles, string name, System.Action<Form> edit)
+        {
+            Dialogs.Answer(() => Dialogs.Press(main, profiles),
+                list => Dialogs.PressLater(list, "New..."),
+                dialog =>
+                {
+                    Assert.False(Dialogs.Button(dialog, "OK").Enabled);
+                    Dialogs.Find<TextBox>(dialog, t => t.Name == "ProfileName").Text = name;
+                    edit(dialog);
+                    Dialogs.PressLater(dialog, "OK");
+                },
+                list => Dialogs.PressLater(list, "Close"));
+        }
+
+        private static void AddFolder(MainForm main, string folder, string settings, string fileTypes)
+        {
+            Dialogs.Answer(() => Dialogs.Press(main, "Add folder..."), dlg =>
+            {
+                ((AddFolderDlg)dlg).SelectFolderPath(TestFiles.Win(folder));
+                Choose(Dialogs.Find<ComboBoxEdit>(dlg, c => c.Name == "settingsCombo"), settings);
+                Choose(Dialogs.Find<ComboBoxEdit>(dlg, c => c.Name == "filesToIncludeCombo"), fileTypes);
+                Dialogs.PressLater(dlg, "Save");
+            });
+        }
+
+        private static void Choose(ComboBox combo, string name)
+        {
+            if (name != null)
+                combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(item => item.ToString() == name);
+        }
+
+        [Fact]
+        public void ProfilesMadeInTheDialogsAreKeptAndChosenForLocationsAndTheRunUsesThem()
+        {
+            string root = TestFiles.NewFolder();
+            string[] folders = new[] { "defaults", "small", "nojpeg" }.Select(name => Directory.CreateDirectory(Path.Combine(root, name)).FullName).ToArray();
+            string photo = TestFiles.Jpeg(folders[0], "photo.jpg");
+            File.Copy(photo, Path.Combine(folders[1], "photo.jpg"));
+            File.Copy(photo, Path.Combine(folders[2], "photo.jpg"));
+            byte[] original = File.ReadAllBytes(photo);
+
+            using (MainForm main = ProgramUnderTest.NewMainForm())
+            {
+                main.Show();
+                NewProfile(main, "Settings profiles...", "Small", dialog =>
+                    Dialogs.Find<NumericUpDown>(dialog, n => n.Name == "ImgOptJPEGJPEGQuality").Value = 2);
+                NewProfile(main, "File types profiles...", "No JPEG", dialog =>
+                    Dialogs.Find<TreeView>(dialog).Nodes.Cast<TreeNode>().Single(node => node.Text.StartsWith("JPEG")).Checked = false);
+            }
+
+            using (MainForm main = new MainForm())
+            {
+                main.Show();
+                Dialogs.Answer(() => Dialogs.Press(main, "Settings profiles..."),
+                    list =>
+                    {
+                        Assert.Contains("Small", Dialogs.Find<ListBox>(list).Items.Cast<object>().Select(item => item.ToString()));
+                        Dialogs.PressLater(list, "Edit...");
+                    },
+                    defaults =>
+                    {
+                        Assert.Equal("Built-In: Defaults", Dialogs.Find<TextBox>(defaults, t => t.Name == "ProfileName").Text);
+                        Assert.Equal(8, Dialogs.Find<NumericUpDown>(defaults, n => n.Name == "ImgOptJPEGJPEGQuality").Value);
+                        Dialogs.PressLater(defaults, "Cancel");
+                    },
+                    list => Dialogs.PressLater(list, "Close"));
+                AddFolder(main, folders[0], null, null);
+                AddFolder(main, folders[1], "Small", null);
+                AddFolder(main, folders[2], null, "No JPEG");
+                Assert.Contains(ProgramUnderTest.Rows(main), row => row.Contains(",Small,"));
+                Assert.Contains(ProgramUnderTest.Rows(main), row => row.EndsWith(",No JPEG,"));
+                Assert.Contains("Run completed", ProgramUnderTest.Press(main, "Start"));
+            }
+
+            long withDefaults = new FileInfo(Path.Combine(folders[0], "photo.jpg")).Length;
+            long small = new FileInfo(Path.Combine(folders[1], "photo.jpg")).Length;
+            Assert.True(withDefaults < original.Length);
+            Assert.True(small < withDefaults);
+            Assert.Equal(original, File.ReadAllBytes(Path.Combine(folders[2], "photo.jpg")));
+        }
+    }
+}
