@@ -41,23 +41,31 @@ namespace Tests
                 combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(item => item.ToString() == name);
         }
 
-        [Fact]
-        public void ProfilesMadeInTheDialogsAreKeptAndChosenForLocationsAndTheRunUsesThem()
+        private static string[] Folders(params string[] names)
         {
             string root = TestFiles.NewFolder();
-            string[] folders = new[] { "defaults", "small", "nojpeg" }.Select(name => Directory.CreateDirectory(Path.Combine(root, name)).FullName).ToArray();
+            string[] folders = names.Select(name => Directory.CreateDirectory(Path.Combine(root, name)).FullName).ToArray();
             string photo = TestFiles.Jpeg(folders[0], "photo.jpg");
-            File.Copy(photo, Path.Combine(folders[1], "photo.jpg"));
-            File.Copy(photo, Path.Combine(folders[2], "photo.jpg"));
-            byte[] original = File.ReadAllBytes(photo);
+            foreach (string folder in folders.Skip(1))
+                File.Copy(photo, Path.Combine(folder, "photo.jpg"));
+            return folders;
+        }
 
+        private static long PhotoSize(string folder)
+        {
+            return new FileInfo(Path.Combine(folder, "photo.jpg")).Length;
+        }
+
+        [Fact]
+        public void ASettingsProfileMadeInItsDialogIsKeptChosenForALocationAndSetsTheQuality()
+        {
+            string[] folders = Folders("defaults", "small");
+            long original = PhotoSize(folders[0]);
             using (MainForm main = ProgramUnderTest.NewMainForm())
             {
                 main.Show();
                 NewProfile(main, "Settings profiles...", "Small", dialog =>
                     Dialogs.Find<NumericUpDown>(dialog, n => n.Name == "ImgOptJPEGJPEGQuality").Value = 2);
-                NewProfile(main, "File types profiles...", "No JPEG", dialog =>
-                    Dialogs.Find<TreeView>(dialog).Nodes.Cast<TreeNode>().Single(node => node.Text.StartsWith("JPEG")).Checked = false);
             }
 
             using (MainForm main = new MainForm())
@@ -78,17 +86,64 @@ namespace Tests
                     list => Dialogs.PressLater(list, "Close"));
                 AddFolder(main, folders[0], null, null);
                 AddFolder(main, folders[1], "Small", null);
-                AddFolder(main, folders[2], null, "No JPEG");
                 Assert.Contains(ProgramUnderTest.Rows(main), row => row.Contains(",Small,"));
+                Assert.Contains("Run completed", ProgramUnderTest.Press(main, "Start"));
+            }
+            Assert.True(PhotoSize(folders[0]) < original);
+            Assert.True(PhotoSize(folders[1]) < PhotoSize(folders[0]));
+        }
+
+        [Fact]
+        public void AFileTypesProfileWithoutJpegLeavesTheJpegsOfItsLocationAlone()
+        {
+            string[] folders = Folders("defaults", "nojpeg");
+            byte[] original = File.ReadAllBytes(Path.Combine(folders[1], "photo.jpg"));
+            using (MainForm main = ProgramUnderTest.NewMainForm())
+            {
+                main.Show();
+                NewProfile(main, "File types profiles...", "No JPEG", dialog =>
+                    Dialogs.Find<TreeView>(dialog).Nodes.Cast<TreeNode>().Single(node => node.Text.StartsWith("JPEG")).Checked = false);
+                AddFolder(main, folders[0], null, null);
+                AddFolder(main, folders[1], null, "No JPEG");
                 Assert.Contains(ProgramUnderTest.Rows(main), row => row.EndsWith(",No JPEG,"));
                 Assert.Contains("Run completed", ProgramUnderTest.Press(main, "Start"));
             }
+            Assert.True(PhotoSize(folders[0]) < original.Length);
+            Assert.Equal(original, File.ReadAllBytes(Path.Combine(folders[1], "photo.jpg")));
+        }
 
-            long withDefaults = new FileInfo(Path.Combine(folders[0], "photo.jpg")).Length;
-            long small = new FileInfo(Path.Combine(folders[1], "photo.jpg")).Length;
-            Assert.True(withDefaults < original.Length);
-            Assert.True(small < withDefaults);
-            Assert.Equal(original, File.ReadAllBytes(Path.Combine(folders[2], "photo.jpg")));
+        [Fact]
+        public void ARenamedProfileStaysWithItsLocationsAndADeletedOneGivesWayToTheDefaults()
+        {
+            string[] folders = Folders("small");
+            using (MainForm main = ProgramUnderTest.NewMainForm())
+            {
+                main.Show();
+                NewProfile(main, "Settings profiles...", "Small", dialog => { });
+                AddFolder(main, folders[0], "Small", null);
+                Dialogs.Answer(() => Dialogs.Press(main, "Settings profiles..."),
+                    list =>
+                    {
+                        Dialogs.Find<ListBox>(list).SelectedIndex = 1;
+                        Dialogs.PressLater(list, "Edit...");
+                    },
+                    dialog =>
+                    {
+                        Dialogs.Find<TextBox>(dialog, t => t.Name == "ProfileName").Text = "Tiny";
+                        Dialogs.PressLater(dialog, "OK");
+                    },
+                    list => Dialogs.PressLater(list, "Close"));
+                Assert.Contains(",Tiny,", ProgramUnderTest.Rows(main).Single());
+
+                Dialogs.Answer(() => Dialogs.Press(main, "Settings profiles..."), list =>
+                {
+                    Dialogs.Find<ListBox>(list).SelectedIndex = 1;
+                    Dialogs.Press(list, "Delete");
+                    Assert.Single(Dialogs.Find<ListBox>(list).Items);
+                    Dialogs.PressLater(list, "Close");
+                });
+                Assert.Contains(",Built-In: Defaults,", ProgramUnderTest.Rows(main).Single());
+            }
         }
     }
 }

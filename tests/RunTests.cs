@@ -40,6 +40,8 @@ namespace Tests
         {
             string root = Documents();
             string missing = TestFiles.NewFolder();
+            string inactive = TestFiles.NewFolder();
+            byte[] inactivePhoto = File.ReadAllBytes(TestFiles.Jpeg(inactive, "photo.jpg"));
             long before = new FileInfo(Path.Combine(root, "photos", "large0.jpg")).Length;
             byte[] png = File.ReadAllBytes(Path.Combine(root, "other", "chart.png"));
             using (MainForm main = ProgramUnderTest.NewMainForm())
@@ -47,6 +49,9 @@ namespace Tests
                 main.Show();
                 ProgramUnderTest.AddFolder(main, root);
                 ProgramUnderTest.AddFolder(main, missing);
+                ProgramUnderTest.AddFolder(main, inactive);
+                ProgramUnderTest.Select(main, ProgramUnderTest.Rows(main).ToList().FindIndex(row => row.StartsWith(TestFiles.Win(inactive))));
+                Dialogs.Press(main, "Deactivate");
             }
             Directory.Delete(missing);
 
@@ -59,6 +64,7 @@ namespace Tests
                 Assert.True(new FileInfo(Path.Combine(root, "photos", "large0.jpg")).Length < before);
                 Assert.True(new FileInfo(Path.Combine(root, "photos", "large1.jpg")).Length < before);
                 Assert.Equal(png, File.ReadAllBytes(Path.Combine(root, "other", "chart.png")));
+                Assert.Equal(inactivePhoto, File.ReadAllBytes(Path.Combine(inactive, "photo.jpg")));
                 string counters = Dialogs.Texts(main);
                 Assert.Contains("Optimized: 2 files, " + before * 2 / 1000, counters.Replace(",", "").Replace(" files ", " files, "));
                 Assert.Contains("UnsupportedFileFormat: 1", counters);
@@ -83,6 +89,22 @@ namespace Tests
                 Assert.Contains("Run completed", ProgramUnderTest.Press(main, "Resume"));
                 Assert.Equal(0, main.Storage.GetCandidateFileUnproccessedCount());
                 Assert.Contains("Optimized: 20 files", Dialogs.Texts(main));
+            }
+        }
+
+        [Fact]
+        public void StopWhilePausedEndsTheRunAndWritesItsReport()
+        {
+            string root = Documents(20);
+            using (MainForm main = ProgramUnderTest.NewMainForm())
+            {
+                main.Show();
+                ProgramUnderTest.AddFolder(main, root);
+                ProgramUnderTest.WaitForRunMessage(main, () => StartAndPress(main, "Pause"));
+                Dialogs.Press(main, "Stop");
+                Assert.True(Dialogs.Button(main, "Start").Enabled);
+                Assert.Equal(0, main.Storage.GetCandidateFileUnproccessedCount());
+                Assert.Contains("StatusAborted", File.ReadAllText(Directory.GetFiles(DetailedScanReports.Folder).Single()));
             }
         }
 

@@ -6,8 +6,8 @@ namespace NXServer
 {
     /// <summary>
     /// Keeps the locations in the program's database: whole, with their profiles and active state,
-    /// as structured messages in the Settings table, and as the included and excluded folder lists
-    /// that the scanner and the job records read.
+    /// as structured messages in the Settings table, and as the included (active) and excluded
+    /// folder lists that the scanner and the job records read.
     /// </summary>
     public class LocationsPersistence : IPersistLocations
     {
@@ -46,7 +46,7 @@ namespace NXServer
         public void SetIncludedLocations(List<PersistedLocation> locs)
         {
             _storage.SetSetting(IncludedLocationsKey, new StructuredMessage<PersistLocations>(new PersistLocations(locs)).GenerateMessage(IncludedLocationsKey));
-            _storage.RootIncludedLocations = locs;
+            _storage.RootIncludedLocations = locs.FindAll(loc => loc.IsActive);
         }
 
         public void SetExcludedLocations(List<PersistedLocation> locs)

@@ -38,14 +38,17 @@ namespace NXServer
         private readonly DataStorageCoordinator _storage;
         private readonly DBConnection _db;
         private readonly JobDataAccessor _jobs;
-        private readonly SettingsModel _settings = new SettingsModel();
-        private readonly FileTypesModel _fileTypes = new FileTypesModel();
+        // The settings and file types presenters keep their view and model in static fields, so
+        // the program has one of each, shared by the main windows it opens.
+        private static readonly SettingsModel _settings = new SettingsModel();
+        private static readonly FileTypesModel _fileTypes = new FileTypesModel();
+        private static SettingsMVPDelegate _settingsDialog;
+        private static FileTypesMVPDelegate _fileTypesDialog;
+        private static MainForm _current;
         private readonly LocationsModel _locationsModel;
         private readonly LocationsPresenter _locations;
         private readonly RunProfiles _runProfiles;
         private readonly ScannerMVP _scanner;
-        private readonly SettingsMVPDelegate _settingsDialog;
-        private readonly FileTypesMVPDelegate _fileTypesDialog;
 
         private readonly ListView _locationsList = new ListView();
         private readonly Label _emptyLocationsLabel = new Label();
@@ -68,12 +71,16 @@ namespace NXServer
                 _jobs.SetUpJobEventNames();
             }
 
+            _current = this;
             ProfilesStore.Load(_storage, _settings);
             ProfilesStore.Load(_storage, _fileTypes);
-            _settings.SettingsProfilesChanged += () => { ProfilesStore.Save(_storage, _settings); _locations.OnLocationsChanged(); };
-            _fileTypes.FileTypesProfilesChanged += () => { ProfilesStore.Save(_storage, _fileTypes); _locations.OnLocationsChanged(); };
-            _settingsDialog = new SettingsMVPDelegate(new SettingsDlg(_resourceAccessor), _settings, _resourceAccessor);
-            _fileTypesDialog = new FileTypesMVPDelegate(new FileTypesDlg(_resourceAccessor), _fileTypes, FileTypeCategories());
+            if (_settingsDialog == null)
+            {
+                _settingsDialog = new SettingsMVPDelegate(new SettingsDlg(_resourceAccessor), _settings, _resourceAccessor);
+                _fileTypesDialog = new FileTypesMVPDelegate(new FileTypesDlg(_resourceAccessor), _fileTypes, FileTypeCategories());
+                _settings.SettingsProfilesChanged += () => _current.OnProfilesChanged();
+                _fileTypes.FileTypesProfilesChanged += () => _current.OnProfilesChanged();
+            }
 
             _locationsModel = new LocationsModel(new LocationsPersistence(_storage), _settings, _fileTypes, this);
             _locations = new LocationsPresenter(this, _locationsModel);
@@ -396,6 +403,13 @@ namespace NXServer
         #endregion
 
         #region Profiles
+
+        private void OnProfilesChanged()
+        {
+            ProfilesStore.Save(_storage, _settings);
+            ProfilesStore.Save(_storage, _fileTypes);
+            _locations.OnLocationsChanged();
+        }
 
         private void OnSettingsProfiles()
         {

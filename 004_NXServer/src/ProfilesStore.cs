@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Newtonsoft.Json;
 using SharedCS.FileTypes;
 using SharedCS.Scanner.Model;
@@ -24,22 +25,24 @@ namespace NXServer
             storage.SetSetting(FileTypesProfilesKey, JsonConvert.SerializeObject(model.GetFileTypesProfilesForPersistency()));
         }
 
+        /// <summary>
+        /// Replaces the model's profiles with the stored ones; none are stored before the first
+        /// profile is saved.
+        /// </summary>
         public static void Load(IStorageSettings storage, SettingsModel model)
         {
-            string json = storage.GetSetting(SettingsProfilesKey);
-            if (json.Length > 0)
-            {
-                model.RestoreFromPersistency(JsonConvert.DeserializeObject<PersistProfiles<SettingsPersistencyProfile>>(json).Profiles);
-            }
+            model.RestoreFromPersistency(Read<SettingsPersistencyProfile>(storage, SettingsProfilesKey));
         }
 
         public static void Load(IStorageSettings storage, FileTypesModel model)
         {
-            string json = storage.GetSetting(FileTypesProfilesKey);
-            if (json.Length > 0)
-            {
-                model.RestoreFromPersistency(JsonConvert.DeserializeObject<PersistProfiles<FileTypesPersistencyProfile>>(json).Profiles);
-            }
+            model.RestoreFromPersistency(Read<FileTypesPersistencyProfile>(storage, FileTypesProfilesKey));
+        }
+
+        private static List<T> Read<T>(IStorageSettings storage, string key)
+        {
+            string json = storage.GetSetting(key);
+            return json.Length == 0 ? new List<T>() : JsonConvert.DeserializeObject<PersistProfiles<T>>(json).Profiles;
         }
 
         /// <summary>

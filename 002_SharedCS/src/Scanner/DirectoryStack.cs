@@ -114,15 +114,15 @@ namespace SharedCS.Scanner
                 INXDirectoryInfo dirInfo = new NXDirectoryInfo(loc.Path);
 
                 // ...just to be safe check as a location that it definitely is
-                // a path to a directory.
-                if (loc.FolderType == Location.RuleType.RootFolderPath &&
+                // a path to a directory, and one the user has left active.
+                if (loc.FolderType == Location.RuleType.RootFolderPath && loc.IsActive &&
                     _filter.UseRootDirectory(dirInfo))
                 {
                     passFilter.Add(loc);
                 }
                 else
                 {
-                    NXLogger.LogDebug($"Not a root folder path or 'UseDirectory' failed for: {loc.Path}");
+                    NXLogger.LogDebug($"Not an active root folder path or 'UseDirectory' failed for: {loc.Path}");
                 }
             }
 
