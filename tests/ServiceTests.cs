@@ -53,7 +53,7 @@ namespace Tests
             using (MainForm form = new MainForm())
             {
                 form.Show();
-                Dialogs.Answer(() => form.Button("Service account...").PerformClick(), dlg =>
+                Dialogs.Answer(() => Dialogs.Press(form, "Service account..."), dlg =>
                 {
                     TextEdit user = Dialogs.Find<TextEdit>(dlg, t => t.Name == "userNameTextEdit");
                     TextEdit password = Dialogs.Find<TextEdit>(dlg, t => t.Name == "passwordTextEdit");

@@ -35,10 +35,6 @@ namespace NXServer
             Controls.Add(buttons);
         }
 
-        public TextBox FoldersBox { get { return _folders; } }
-
-        public SimpleButton OkButton { get { return _okButton; } }
-
         public void ShowView() { ShowDialog(); }
 
         public bool OKEnabled { set { _okButton.Enabled = value; } }

@@ -79,13 +79,7 @@ namespace NXServer
             return ((ProfileNameIdPair)combo.SelectedItem).ID;
         }
 
-        public string SelectedPath { get { return _folders.SelectedNode == null ? string.Empty : _folders.SelectedNode.Path; } }
-
-        public string Warning { get { return _warning.Visible ? _warning.Text : string.Empty; } }
-
-        public SimpleButton OkButton { get { return _okButton; } }
-
-        public RadioButton IncludeOption { get { return _include; } }
+        private string SelectedPath { get { return _folders.SelectedNode == null ? string.Empty : _folders.SelectedNode.Path; } }
 
         private void RaisePathSelected()
         {

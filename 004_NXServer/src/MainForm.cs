@@ -96,21 +96,8 @@ namespace NXServer
             ShowCounters();
         }
 
-        public ScannerMVP Scanner { get { return _scanner; } }
         public LocationsModel LocationsModel { get { return _locationsModel; } }
-        public SettingsModel SettingsModel { get { return _settings; } }
-        public FileTypesModel FileTypesModel { get { return _fileTypes; } }
-        public AboutAndRegistration About { get { return _about; } }
         public IDataStorageCoordinator Storage { get { return _storage; } }
-        public CustomCounters Counters { get { return _counters; } }
-        public ListView LocationsList { get { return _locationsList; } }
-        public string CountersText { get { return _countersLabel.Text; } }
-        public IScanner Workers { get { return _workers; } }
-
-        /// <summary>
-        /// The button with the given caption, as the user finds it.
-        /// </summary>
-        public SimpleButton Button(string caption) { return _buttons[caption]; }
 
         private void BuildWindow()
         {

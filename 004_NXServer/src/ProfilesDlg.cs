@@ -44,9 +44,7 @@ namespace NXServer
             Reload();
         }
 
-        public ProfileNameIdPair Selected { get { return _list.SelectedItem as ProfileNameIdPair; } }
-
-        public ListBox List { get { return _list; } }
+        private ProfileNameIdPair Selected { get { return _list.SelectedItem as ProfileNameIdPair; } }
 
         private void Reload()
         {
