@@ -16,7 +16,7 @@ namespace NXServer
     /// (DetailedFileTypes) fills the tree and keeps its check states; values set through the
     /// properties raise no events, only changes made by the user do.
     /// </summary>
-    public class FileTypesDlg : NXForm, IDetailedFileTypes
+    public class FileTypesDlg : ProfileEditDlg, IDetailedFileTypes
     {
         public event FileTypesViewEventTypes.FileTypesEventNotification CheckboxClicked;
         public event FileTypesViewEventTypes.ButtonHandler OKButtonHandler;
@@ -26,7 +26,6 @@ namespace NXServer
         public event FileTypesViewEventTypes.FileTypesImageOlderThanChangedHandler ImgOptNewerThanChanged;
         public event FileTypesViewEventTypes.FileTypesLimitFilesByDateChangedHandler LimitFilesByDateChanged;
 
-        private readonly TextEdit _profileName = new TextEdit { Name = "ProfileName", Width = 300 };
         private readonly TreeList _tree = new TreeList { Name = "FileTypes", Dock = DockStyle.Fill };
         private readonly LabelControl _warning = new LabelControl { Name = "Warning", AutoSize = true, ForeColor = Color.Red };
         private readonly CheckEdit _excludeZip = new CheckEdit { Name = "ExcludeFilesInZip", Text = "Exclude files in zip archives", AutoSize = true };
@@ -38,25 +37,12 @@ namespace NXServer
         private readonly NumericUpDown _excludeDays = new NumericUpDown { Name = "ImgOptOlderThan", Width = 70, Minimum = 1, Maximum = 99999 };
         private readonly LabelControl _includeDaysLabel = new LabelControl { Text = "days", AutoSize = true, Padding = new Padding(0, 4, 0, 0) };
         private readonly LabelControl _excludeDaysLabel = new LabelControl { Text = "days", AutoSize = true, Padding = new Padding(0, 4, 0, 0) };
-        private readonly SimpleButton _okButton = new SimpleButton { Name = "OK", Text = "OK" };
-        private readonly SimpleButton _cancelButton = new SimpleButton { Name = "Cancel", Text = "Cancel", DialogResult = DialogResult.Cancel };
-        /// <summary>True while a property setter changes a control, so that only user changes raise events.</summary>
-        private bool _quiet;
 
-        public FileTypesDlg(IResourceAccessor accessor) : base(accessor)
+        public FileTypesDlg(IResourceAccessor accessor) : base(accessor, "File types profile", new Size(460, 520))
         {
-            Text = "File types profile";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(460, 520);
             if (accessor != null) _warning.ForeColor = accessor.WarningTextColour;
 
-            FlowLayoutPanel name = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 36, Padding = new Padding(8, 6, 8, 0) };
-            name.Controls.Add(new LabelControl { Text = "Profile name:", AutoSize = true, Padding = new Padding(0, 4, 0, 0) });
-            name.Controls.Add(_profileName);
-            _profileName.TextChanged += (s, e) => { if (!_quiet) FileTypesDlgProfileNameChanged?.Invoke(); };
+            FlowLayoutPanel name = NameRow(() => FileTypesDlgProfileNameChanged?.Invoke());
 
             Panel treePanel = new Panel { Dock = DockStyle.Fill, Padding = new Padding(8, 0, 8, 0) };
             _tree.OptionsView.ShowCheckBoxes = true;
@@ -82,17 +68,7 @@ namespace NXServer
             _includeDays.ValueChanged += (s, e) => { if (!_quiet) ImgOptNewerThanChanged?.Invoke(); };
             _excludeDays.ValueChanged += (s, e) => { if (!_quiet) ImgOptOlderThanChanged?.Invoke(); };
 
-            FlowLayoutPanel buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Bottom, Height = 40 };
-            buttons.Controls.Add(_cancelButton);
-            buttons.Controls.Add(_okButton);
-            _okButton.Click += (s, e) =>
-            {
-                if (!_okButton.Enabled) return;
-                OKButtonHandler?.Invoke();
-                DialogResult = DialogResult.OK;
-            };
-            AcceptButton = _okButton;
-            CancelButton = _cancelButton;
+            FlowLayoutPanel buttons = OkCancelRow(() => OKButtonHandler?.Invoke());
 
             Controls.Add(treePanel);
             Controls.Add(name);
@@ -100,32 +76,9 @@ namespace NXServer
             Controls.Add(buttons);
         }
 
-        private void Quietly(Action change)
-        {
-            bool was = _quiet;
-            _quiet = true;
-            try { change(); } finally { _quiet = was; }
-        }
+        public void ShowFileTypesDlg(string profileName) { ShowForProfile(); }
 
-        private void SetValue(NumericUpDown spin, int value) { Quietly(() => spin.Value = Math.Max(spin.Minimum, Math.Min(spin.Maximum, value))); }
-
-        private void SetMinimum(NumericUpDown spin, int min) { Quietly(() => { spin.Minimum = min; if (spin.Maximum < min) spin.Maximum = min; }); }
-
-        private void SetMaximum(NumericUpDown spin, int max) { Quietly(() => { spin.Maximum = max; if (spin.Minimum > max) spin.Minimum = max; }); }
-
-        public void ShowFileTypesDlg(string profileName)
-        {
-            ActiveControl = _profileName;
-            DialogResult = DialogResult.None; // the dialog is shown again for each profile
-            ShowDialog();
-        }
-
-        /// <summary>Closing other than by OK (Cancel, Escape, the title bar) cancels.</summary>
-        protected override void OnFormClosing(FormClosingEventArgs e)
-        {
-            base.OnFormClosing(e);
-            if (!e.Cancel && DialogResult != DialogResult.OK) FileTypesDialogCancelled?.Invoke();
-        }
+        protected override void OnCancelled() { FileTypesDialogCancelled?.Invoke(); }
 
         public TreeListNode CreateCategory(string categoryName, object data)
         {
@@ -141,13 +94,6 @@ namespace NXServer
 
         public void DisplayWarning(string warning) { _warning.Text = warning; }
 
-        public string ProfileName
-        {
-            get { return _profileName.Text; }
-            set { Quietly(() => _profileName.Text = value ?? string.Empty); }
-        }
-
-        public bool OkEnabled { set { _okButton.Enabled = value; } }
 
         public bool ExcludeFilesInZip { get { return _excludeZip.Checked; } set { _excludeZip.Checked = value; } }
         public bool ExcludeReadOnlyFiles { get { return _excludeReadOnly.Checked; } set { _excludeReadOnly.Checked = value; } }

@@ -14,7 +14,7 @@ namespace NXServer
     /// properties, by reflection too, so their names must stay as in ISettingsDlg. Values set
     /// through the properties raise no events; only changes made by the user do.
     /// </summary>
-    public class SettingsDlg : NXForm, ISettingsDlg
+    public class SettingsDlg : ProfileEditDlg, ISettingsDlg
     {
         public event SettingsViewEventTypes.SettingsDlgCancelledHandler SettingsDlgCancelled;
         public event SettingsViewEventTypes.SettingsOKButtonClickedHandler OKButtonClicked;
@@ -59,9 +59,6 @@ namespace NXServer
         /// </summary>
         public event SettingsViewEventTypes.SettingsEventNotification JPEGSkipSmallerFilesChanged { add { } remove { } }
 
-        private readonly TextEdit _profileName = new TextEdit { Name = "ProfileName", Width = 300 };
-        private readonly SimpleButton _okButton = new SimpleButton { Name = "OK", Text = "OK" };
-        private readonly SimpleButton _cancelButton = new SimpleButton { Name = "Cancel", Text = "Cancel", DialogResult = DialogResult.Cancel };
         private readonly LabelControl _jpegWarning = new LabelControl { Name = "JPEGWarning", AutoSize = true, Visible = false,
             Text = "Resized JPEG files replace the originals at the smaller size." };
         private readonly CheckEdit _pptResize, _wordResize, _excelResize, _pdfResize, _jpegResize;
@@ -70,22 +67,11 @@ namespace NXServer
         private readonly CheckEdit _pptQuant, _wordQuant, _excelQuant, _pptToJpeg, _wordToJpeg, _excelToJpeg, _pdfToJpeg, _pdfSubsetFonts, _pptSlideMasters;
         private readonly CheckEdit _pptCropped, _wordCropped, _excelCropped, _pptFlatten, _wordFlatten, _excelFlatten;
         private readonly CheckEdit _word2007, _excelCellFormatting, _pdfPrivateData, _jpegExif;
-        /// <summary>True while a property setter changes a control, so that only user changes raise events.</summary>
-        private bool _quiet;
 
-        public SettingsDlg(IResourceAccessor accessor) : base(accessor)
+        public SettingsDlg(IResourceAccessor accessor) : base(accessor, "Settings profile", new Size(480, 460))
         {
-            Text = "Settings profile";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(480, 460);
 
-            FlowLayoutPanel name = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 36, Padding = new Padding(8, 6, 8, 0) };
-            name.Controls.Add(new LabelControl { Text = "Profile name:", AutoSize = true, Padding = new Padding(0, 4, 0, 0) });
-            name.Controls.Add(_profileName);
-            _profileName.TextChanged += (s, e) => { if (!_quiet) SettingsDlgProfileNameChanged?.Invoke(_profileName.Text); };
+            FlowLayoutPanel name = NameRow(() => SettingsDlgProfileNameChanged?.Invoke(_profileName.Text));
 
             TabControl tabs = new TabControl { Dock = DockStyle.Fill };
             FlowLayoutPanel p = Page(tabs, "PowerPoint");
@@ -141,17 +127,7 @@ namespace NXServer
             _jpegExif = AddCheck(p, "HidContJPEGRemoveEXIF", "JPEG: remove EXIF data", () => HidContJPEGRemoveEXIFChanged?.Invoke());
             p.AutoScroll = true;
 
-            FlowLayoutPanel buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Bottom, Height = 40 };
-            buttons.Controls.Add(_cancelButton);
-            buttons.Controls.Add(_okButton);
-            _okButton.Click += (s, e) =>
-            {
-                if (!_okButton.Enabled) return;
-                OKButtonClicked?.Invoke(ProfileName);
-                DialogResult = DialogResult.OK;
-            };
-            AcceptButton = _okButton;
-            CancelButton = _cancelButton;
+            FlowLayoutPanel buttons = OkCancelRow(() => OKButtonClicked?.Invoke(ProfileName));
 
             Controls.Add(tabs);
             Controls.Add(name);
@@ -207,13 +183,6 @@ namespace NXServer
             return row;
         }
 
-        private void Quietly(Action change)
-        {
-            bool was = _quiet;
-            _quiet = true;
-            try { change(); } finally { _quiet = was; }
-        }
-
         private void SetChecked(CheckBox check, bool value) { Quietly(() => check.Checked = value); }
 
         private void SetIndex(ComboBox combo, int index) { Quietly(() => combo.SelectedIndex = index >= 0 && index < combo.Items.Count ? index : -1); }
@@ -229,35 +198,12 @@ namespace NXServer
             });
         }
 
-        private void SetValue(NumericUpDown spin, int value) { Quietly(() => spin.Value = Math.Max(spin.Minimum, Math.Min(spin.Maximum, value))); }
+        public void ShowSettingsView(string profileName) { ShowForProfile(); }
 
-        private void SetMinimum(NumericUpDown spin, int min) { Quietly(() => { spin.Minimum = min; if (spin.Maximum < min) spin.Maximum = min; }); }
-
-        private void SetMaximum(NumericUpDown spin, int max) { Quietly(() => { spin.Maximum = max; if (spin.Minimum > max) spin.Minimum = max; }); }
-
-        public void ShowSettingsView(string profileName)
-        {
-            ActiveControl = _profileName;
-            DialogResult = DialogResult.None; // the dialog is shown again for each profile
-            ShowDialog();
-        }
-
-        /// <summary>Closing other than by OK (Cancel, Escape, the title bar) cancels.</summary>
-        protected override void OnFormClosing(FormClosingEventArgs e)
-        {
-            base.OnFormClosing(e);
-            if (!e.Cancel && DialogResult != DialogResult.OK) SettingsDlgCancelled?.Invoke();
-        }
+        protected override void OnCancelled() { SettingsDlgCancelled?.Invoke(); }
 
         public void SetJPEGWarningVisibility(bool state) { _jpegWarning.Visible = state; }
 
-        public bool OkEnabled { set { _okButton.Enabled = value; } }
-
-        public string ProfileName
-        {
-            get { return _profileName.Text; }
-            set { Quietly(() => _profileName.Text = value ?? string.Empty); }
-        }
 
         public List<string> ImgOptMSOSizeStrings { set { SetItems(_pptSize, value); SetItems(_wordSize, value); SetItems(_excelSize, value); } }
         /// <summary>The JPEG sizes share the PDF list (the model gives JPEG no list of its own).</summary>
