@@ -107,6 +107,7 @@ namespace Tests
                 AddFolder(main, folders[1], null, "No JPEG");
                 Assert.Contains(ProgramUnderTest.Rows(main), row => row.EndsWith(",No JPEG,"));
                 Assert.Contains("Run completed", ProgramUnderTest.Press(main, "Start"));
+                Assert.Contains("Optimized: 1 files", Dialogs.Texts(main));
             }
             Assert.True(PhotoSize(folders[0]) < original.Length);
             Assert.Equal(original, File.ReadAllBytes(Path.Combine(folders[1], "photo.jpg")));

@@ -1043,12 +1043,14 @@ namespace SharedCS.Scanner.Model
                     // Add in the sucessfully optimized files
                     if (_customCounters != null)
                     {
-                        // Rows whose read-only restore failed still count as optimized, together
-                        // with successes (opt_status 0).
+                        // Only processed rows that passed the filter count. Rows whose read-only restore
+                        // failed still count as optimized, together with successes (opt_status 0).
                         cmd.CommandText = @"SELECT COUNT(1) as optimized_file_count, COALESCE(SUM(size_before), 0) as optimized_orig_file_size, 
             COALESCE(SUM(after_size), 0) as optimized_opt_file_size 
-            FROM CandidateFileVector WHERE run_id = @run_id AND (opt_status = 0 OR opt_status = @restoreReadOnlyFailed)";
+            FROM CandidateFileVector WHERE run_id = @run_id AND filtered_state = @filtered_state AND process_status = @process_status AND (opt_status = 0 OR opt_status = @restoreReadOnlyFailed)";
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@run_id", job_id);
+                        ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@filtered_state", FileCounterGroups.Groups.FilterSuccess);
+                        ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@process_status", ProcessState.Processed);
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@restoreReadOnlyFailed", _customCounters.ReadOnlyRestoreFailedValue());
 
                         using (IDataReader rdr = cmd.ExecuteReader(CommandBehavior.SingleRow))
