@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.IO;
 using Valmeria.AlsaRa;
 using Xunit;
@@ -62,6 +64,24 @@ namespace Tests
             Assert.Equal(NXErr.nxerrSDKIncompatible, incompatible.NXError);
             AlsaRaException tooOld = Assert.Throws<AlsaRaException>(() => new OptimizerLibrary(6, 1));
             Assert.Equal(NXErr.nxerrSDKTooOld, tooOld.NXError);
+        }
+
+        [Fact]
+        public void ExceptionDetailsNameTheVersionAndCultureOfTheTypeThatFailed()
+        {
+            AlsaRaException thrown = Assert.Throws<AlsaRaException>(() => VersionCheck.Fail());
+            Assert.Equal(typeof(VersionCheck).Assembly.GetName().Version.ToString(), thrown.ApplicationVersion);
+            Assert.Equal("neutral", thrown.ApplicationCulture);
+
+            CultureNotFoundException inner = Assert.Throws<CultureNotFoundException>(() => new CultureInfo("no-such-culture-x"));
+            AlsaRaException wrapped = new AlsaRaException(NXErr.nxerrUnexpectedException, "culture", inner);
+            Assert.Equal("neutral", wrapped.ApplicationCulture);
+            Assert.Equal(typeof(CultureInfo).Assembly.GetName().Version.ToString(), wrapped.ApplicationVersion);
+        }
+
+        private static class VersionCheck
+        {
+            public static void Fail() { throw new AlsaRaException(NXErr.nxerrUnexpectedException); }
         }
     }
 }

@@ -105,9 +105,10 @@ namespace Valmeria.AlsaRa
           _bVersion = info.GetBoolean("ApplicationVersionFlag");
           _machineName = info.GetString("MachineName");
           _osVersion   = info.GetString("OSVersion");
-          // The NXErr value, the inner-exception flag and the stack trace text are not restored
-          // here, so after a round trip NXError is null and StackTrace falls back to the base
-          // trace.
+          _nxErr = (Nullable<NXErr>)info.GetValue("NXError", typeof(object));
+          _bInnerException = info.GetBoolean("InnerExceptionFlag");
+          // The stack trace text is not restored here, so after a round trip StackTrace falls
+          // back to the base trace.
           _errorDate  = info.GetDateTime("ErrorDate");
           _errorTime  = info.GetDateTime("ErrorTime");
        }
@@ -184,8 +185,6 @@ namespace Valmeria.AlsaRa
           {
              if (!_bCulture)
              {
-                // Each call also overwrites the error date and time with the current time, so
-                // reading this property later moves the recorded error time.
                 GetApplicationAttributes();
              }
              return _appCulture;
@@ -347,6 +346,8 @@ namespace Valmeria.AlsaRa
             info.AddValue("OSVersion", _osVersion);
             info.AddValue("ErrorDate", _errorDate);
             info.AddValue("ErrorTime", _errorTime);
+            info.AddValue("NXError", _nxErr, typeof(object));
+            info.AddValue("InnerExceptionFlag", _bInnerException);
             // Written but never read back by the serialization constructor.
             info.AddValue("StackTrace", _stackTrace);
 
@@ -360,9 +361,9 @@ namespace Valmeria.AlsaRa
        {
           var strVersion = string.Empty;
 
-          if (str.IndexOf("Version", 0) >= 0)
+          // Only the "Version=" fragment; a type name that contains "Version" has no '=' to split at.
+          if (str.IndexOf("Version=", 0) >= 0)
           {
-              // A fragment that contains "Version" but no '=' would make index 1 out of range.
               strVersion = Strings.Split(str, "=", -1, CompareMethod.Text)[1];
               if (strVersion.IndexOf(",") >= 0)
               {
@@ -382,7 +383,7 @@ namespace Valmeria.AlsaRa
           var strCulture = string.Empty;
 
           // Same parsing as GetAppVersion; for "Culture=neutral," the result is "neutral".
-          if (str.IndexOf("Culture", 0) >= 0)
+          if (str.IndexOf("Culture=", 0) >= 0)
           {
               strCulture = Strings.Split(str, "=", -1, CompareMethod.Text)[1];
               if (strCulture.IndexOf(",") >= 0)
@@ -423,13 +424,6 @@ namespace Valmeria.AlsaRa
                   GetVersionCulture(InnerException.TargetSite.ReflectedType.AssemblyQualifiedName);
              }
           }
-
-          // Both stamps are refreshed on every lookup, so they reflect the last lookup rather than
-          // the first.
-          _errorDate = System.DateTime.Now;
-          // Microsoft.VisualBasic TimeOfDay carries only the clock time, on a fixed placeholder
-          // date.
-          _errorTime = DateAndTime.TimeOfDay;
        }
 
        /// <summary>
@@ -496,6 +490,12 @@ namespace Valmeria.AlsaRa
 
           // Cleared so the StackTrace getter recomputes it rather than returning a stale value.
           _stackTrace = null;
+
+          // Stamped once here, so the lazy version and culture lookups keep the recorded time.
+          _errorDate = System.DateTime.Now;
+          // Microsoft.VisualBasic TimeOfDay carries only the clock time, on a fixed placeholder
+          // date.
+          _errorTime = DateAndTime.TimeOfDay;
 
           // Must stay last, after the flags are cleared, or earlier results would block a fresh
           // lookup.
