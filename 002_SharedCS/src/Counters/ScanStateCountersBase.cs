@@ -207,8 +207,7 @@ namespace SharedCS.Counters
             _supported.Update(fileSize);
             string strFileType = fileType.ToString();
             _notSelected.Update(fileSize);
-            // Not-selected files count as supported and also as the SupportedNotSelected error;
-            // there is no PNG entry, so a PNG here throws.
+            // Not-selected files count as supported and also as the SupportedNotSelected error.
             _notSelectedTypes[strFileType].Update(fileSize);
 
             //notSelect update "other" type
@@ -286,8 +285,7 @@ namespace SharedCS.Counters
             if ((optFileSize == 0) && (errorCode != ErrorCodes.ErrorCode.NoError))
             {
                 _skipped.Update(fileSize);
-                // Codes missing from createErrorTypes, such as NoError, NotWithinDateLimit,
-                // OffLine, ReadOnly and DeletedMovedRenamed, throw KeyNotFoundException here.
+                // NoError, the one code missing from createErrorTypes, never reaches this line.
                 _errorTypes[errorCode.ToString()].Update(fileSize);
             }
         }
@@ -474,7 +472,8 @@ namespace SharedCS.Counters
                 {"PDF", new TypeCounter("PDF")}, 
                 {"JPEG", new TypeCounter("JPEG")},
                 {"ZIP", new TypeCounter("ZIP")},
-                {"TIFF", new TypeCounter("TIFF")}
+                {"TIFF", new TypeCounter("TIFF")},
+                {"PNG", new TypeCounter("PNG")}
             };
         }
 
@@ -500,6 +499,9 @@ namespace SharedCS.Counters
                 {"AlreadyOptimized", new TypeCounter(("AlreadyOptimized"))},
                 {"CannotReduce", new TypeCounter(("CannotReduce"))},
                 {"SupportedNotSelected", new TypeCounter(("SupportedNotSelected"))},
+                {"NotWithinDateLimit", new TypeCounter(("NotWithinDateLimit"))},
+                {"OffLine", new TypeCounter(("OffLine"))},
+                {"ReadOnly", new TypeCounter(("ReadOnly"))},
                 {"Encrypted", new TypeCounter(("Encrypted"))},
                 {"JPEGFailsCriteria", new TypeCounter(("JPEGFailsCriteria"))},
                 {"UnknownError", new TypeCounter(("UnknownError"))},
@@ -510,6 +512,7 @@ namespace SharedCS.Counters
                 {"Unparsable", new TypeCounter(("Unparsable"))},
                 {"FastSaved", new TypeCounter(("FastSaved"))},
                 {"PDFError", new TypeCounter(("PDFError"))},
+                {"DeletedMovedRenamed", new TypeCounter(("DeletedMovedRenamed"))},
                 {"PipeError", new TypeCounter(("PipeError"))},
                 {"PDFSubset", new TypeCounter(("PDFSubset"))},
                 {"FutureVersion", new TypeCounter(("FutureVersion"))},
