@@ -175,7 +175,7 @@ namespace SharedCS.Scanner.Model {
             }
             foreach (KeyValuePair<long, string> entry in AppCounterDict) {
                 // AppStatus 0 covers both successes and files not yet processed, so it is left out
-                // here and reported under the Optimized counters below.
+                // here; the Optimized counters below count its processed candidates.
                 if (entry.Key != 0) {
                     List<InMemoryCandidateFile> optResults =
                         _candidateFileList.Where(x => (long)x.AppStatus == entry.Key).ToList();
@@ -187,7 +187,7 @@ namespace SharedCS.Scanner.Model {
                 }
             }
             // calc files successfully processed
-            List<InMemoryCandidateFile> succeeded = _candidateFileList.Where(x => x.AppStatus == 0).ToList();
+            List<InMemoryCandidateFile> succeeded = _candidateFileList.Where(x => 1 == x.FilteredState && 2 == x.ProcessStatus && x.AppStatus == 0).ToList();
             ulong optAfterCnt = (ulong)succeeded.Count();
             ulong optBeforeSize = (ulong)succeeded.Sum(x => (long)x.SizeBefore);
             ulong optAfterSize = (ulong)succeeded.Sum(x => (long)x.SizeAfter);
@@ -258,10 +258,10 @@ namespace SharedCS.Scanner.Model {
                     for (int i = 0; i < _candidateFileList.Count; i++) {
                         InMemoryCandidateFile icf = _candidateFileList[i];
                         // The id written is the list index, which matches the id given out by
-                        // GetNextCandidateFile. Paths are written without quoting.
+                        // GetNextCandidateFile. Paths are quoted, as they may hold commas.
                         ulong id = (ulong)i;
                         ulong sizebefore = icf.SizeBefore;
-                        string path = icf.Path;
+                        string path = "\"" + icf.Path.Replace("\"", "\"\"") + "\"";
                         ulong filteredstate = icf.FilteredState;
                         ulong processstatus = icf.ProcessStatus;
                         ulong appstatus = icf.AppStatus;

@@ -524,8 +524,8 @@ namespace SharedCS.Scanner.Model
         }
 
         /// <summary>
-        /// Values are joined with commas without quoting. A path that contains a comma spans extra
-        /// columns.
+        /// Values are joined with commas; the folder and the path are quoted, as they may hold
+        /// commas.
         /// </summary>
         private void WriteToCSV(StreamWriter sw, ulong run_id, IDbCommand cmd)
         {
@@ -545,8 +545,8 @@ namespace SharedCS.Scanner.Model
                 {
                     ulong id = Convert.ToUInt64(rdr["id"]);
                     ulong size = Convert.ToUInt64(rdr["size_before"]);
-                    string selected_folder = Convert.ToString(rdr["selected_folder"]);
-                    string path = Convert.ToString(rdr["path"]);
+                    string selected_folder = "\"" + Convert.ToString(rdr["selected_folder"]).Replace("\"", "\"\"") + "\"";
+                    string path = "\"" + Convert.ToString(rdr["path"]).Replace("\"", "\"\"") + "\"";
                     ulong process_status = Convert.ToUInt64(rdr["process_status"]);
                     ulong opt_status = Convert.ToUInt64(rdr["opt_status"]);
                     // Unprocessed rows show NotProcessed whatever their opt_status is.
