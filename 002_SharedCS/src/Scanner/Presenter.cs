@@ -716,7 +716,8 @@ namespace SharedCS.Scanner
 
         public void ResetSemaphore()
         {
-            // Re-instantiate to avoid semaphore count incorrect count.
+            // Re-instantiate to avoid semaphore count incorrect count; the old one's handle is released.
+            _appSemaphore.Dispose();
             _appSemaphore = new Semaphore(0, Int32.MaxValue);
         }
 

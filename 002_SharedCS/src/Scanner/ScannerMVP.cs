@@ -14,7 +14,7 @@ namespace SharedCS.Scanner
         /// <summary>
         /// Mediator (middleman) to the scanner model. 
         /// </summary>
-        private static Presenter _scannerPres;
+        private Presenter _scannerPres;
 		//
 		/// <summary>
 		/// Friend access to directory stack, used for unit testing.
@@ -76,8 +76,6 @@ namespace SharedCS.Scanner
             CandidateFileList filesCandidateForProcessing = new CandidateFileList( fileFilter, customCounters, 
                 _dataStorageCoordinator,  _dataStorageCoordinator, fileCounters);
 
-	        // The presenter is kept in a static field, so a later ScannerMVP replaces the one seen
-	        // by earlier instances.
 	        _scannerPres = new Presenter(
                 locsModel, 
                 _dataStorageCoordinator, 
