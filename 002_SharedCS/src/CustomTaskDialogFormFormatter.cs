@@ -39,7 +39,10 @@ namespace SharedCS
                 StringFormatFlags.NoClip;
             // Assumes the text is non-empty; callers check the length first, because an empty
             // range yields no usable bounds.
-            rect = graphics.MeasureCharacterRanges(label.Text, label.Font, rect, format)[0].GetBounds(graphics);
+            regions = graphics.MeasureCharacterRanges(label.Text, label.Font, rect, format);
+            rect = regions[0].GetBounds(graphics);
+            regions[0].Dispose();
+            format.Dispose();
             return (int)Math.Ceiling(rect.Height);
         }
         /// <summary>
@@ -137,10 +140,10 @@ namespace SharedCS
                 headerTextSize = new Size(compressedWidth,
                 compressedHeight +
                 form.HeaderTextControl.Margin.Top + form.HeaderTextControl.Margin.Bottom);
-                // The dialog width then equals the compressed header width, so it never exceeds
-                // the maximum in this case.
+                // The dialog width then equals the compressed header width, or the button row or
+                // help link width where either is wider, so neither is clipped.
                 textWidth = headerTextSize.Width + headerFieldWidth;
-                dialogWidth = textWidth;
+                dialogWidth = Math.Max(textWidth, Math.Max(helpLinkWidth, buttonTotalWidth));
             }
 
             var textHeight = headerTextSize.Height +

@@ -28,10 +28,16 @@ namespace SharedCS
             }
 
             // Logging goes ahead only when the source is already registered; this class never
-            // creates it.
-            if (EventLog.SourceExists(_eventSource))
+            // creates it. Without admin rights the check throws, and logging is skipped too.
+            try
             {
-                _log = new EventLog(_eventLog, ".", _eventSource);
+                if (EventLog.SourceExists(_eventSource))
+                {
+                    _log = new EventLog(_eventLog, ".", _eventSource);
+                }
+            }
+            catch (System.Security.SecurityException)
+            {
             }
         }
 

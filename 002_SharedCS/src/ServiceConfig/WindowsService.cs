@@ -144,44 +144,42 @@ namespace SharedCS.ServiceConfig
 		/// </summary>
 		public void Refresh()
 		{
-			using(ManagementObject svc = new ManagementObject(new ManagementPath(_query)))
+			ManagementObject svc = new ManagementObject(new ManagementPath(_query));
+			try
 			{
-				try
-				{
-					// Reading Properties forces the WMI fetch, so lookup errors surface here
-					// rather than at a later property read.
-					PropertyDataCollection props = svc.Properties;
-				}
-				catch(ManagementException me)
-				{
-					switch(me.ErrorCode)
-					{
-						case ManagementStatus.NotFound:
-							throw new WindowsServiceException(
-								WindowsServiceException.ReasonCode.NoSuchService, 
-								me);
-						case ManagementStatus.AccessDenied:
-							throw new WindowsServiceException(
-								WindowsServiceException.ReasonCode.AccessDenied,
-								me);
-						default:
-							throw new WindowsServiceException(
-								WindowsServiceException.ReasonCode.UnknownError,
-								me);
-					}
-				}
-				catch(Exception e)
-				{
-					// Sibling catch: it wraps any other failure as UnknownError, but does not
-					// catch the exceptions thrown from the ManagementException handler above.
-					throw new WindowsServiceException(
-						WindowsServiceException.ReasonCode.UnknownError, e);
-				}
-
-				// Replaced only after a successful fetch; on failure the previously held object
-				// stays in place.
-				_svc = svc;
+				// Reading Properties forces the WMI fetch, so lookup errors surface here
+				// rather than at a later property read.
+				PropertyDataCollection props = svc.Properties;
 			}
+			catch(ManagementException me)
+			{
+				switch(me.ErrorCode)
+				{
+					case ManagementStatus.NotFound:
+						throw new WindowsServiceException(
+							WindowsServiceException.ReasonCode.NoSuchService, 
+							me);
+					case ManagementStatus.AccessDenied:
+						throw new WindowsServiceException(
+							WindowsServiceException.ReasonCode.AccessDenied,
+							me);
+					default:
+						throw new WindowsServiceException(
+							WindowsServiceException.ReasonCode.UnknownError,
+							me);
+				}
+			}
+			catch(Exception e)
+			{
+				// Sibling catch: it wraps any other failure as UnknownError, but does not
+				// catch the exceptions thrown from the ManagementException handler above.
+				throw new WindowsServiceException(
+					WindowsServiceException.ReasonCode.UnknownError, e);
+			}
+
+			// Replaced only after a successful fetch; on failure the previously held object
+			// stays in place.
+			_svc = svc;
 		}
 
 		/// <summary>

@@ -85,8 +85,8 @@ namespace SharedCS.ServiceConfig.Model {
                 // can be started is used; the exit code is ignored, and the wait has no timeout.
                 startInfo.Arguments = "/testcredentials";
                 startInfo.UseShellExecute = false;
-                Process proc = Process.Start(startInfo);
-                proc.WaitForExit();
+                using(Process proc = Process.Start(startInfo))
+                    proc.WaitForExit();
             }
             catch(Win32Exception e)
             {

@@ -374,10 +374,11 @@ namespace SharedCS.Report.MVPs.Presenter
             customTaskDialogConfig.button1String = _resourceAccessor.MsgBoxButtonClose;
             customTaskDialogConfig.acceptButton = CustomTaskDialog.ButtonEnum.Button1;
             customTaskDialogConfig.helpTextString = _resourceAccessor.LocationsNotAccessibleHelpLinkText;
-            // The handler is added to a static event on every call and never removed here, so
-            // repeated calls stack OnShowHelp handlers.
+            // The handler is added to a static event for this dialog only and removed once it
+            // closes, so repeated calls do not stack OnShowHelp handlers.
             CustomTaskDialog.HelpLinkPressedEvent += new CustomTaskDialog.HelpLinkPressed(OnShowHelp);
             CustomTaskDialog.ShowCustomTaskDialogSync(customTaskDialogConfig);
+            CustomTaskDialog.HelpLinkPressedEvent -= new CustomTaskDialog.HelpLinkPressed(OnShowHelp);
         }
     }
 }
