@@ -66,6 +66,7 @@ namespace Tests
             Dictionary<string, string> reclaimed = report.Tables["ReclaimedBreakDown"].Rows.Cast<DataRow>()
                 .ToDictionary(row => row["ReclaimedBreakDownFileType"].ToString(), row => row["ReclaimedSize"].ToString());
             Assert.Equal(new Dictionary<string, string> { { "JPG", "150.5" }, { "PDF", "7" } }, reclaimed);
+            Assert.Contains("<ReclaimedSize>150.5</ReclaimedSize>", ReportXmlTools.ProcessOptimizeReportXml(new StringReader("<Report>" + xml + "</Report>")).ReadToEnd());
         }
     }
 }

@@ -187,9 +187,10 @@ namespace ReportViewer
         {
             string fontFamilyName = "Arial Unicode MS";
             float emSize = 12;
-            Font testFont = new Font(fontFamilyName, emSize, FontStyle.Regular, GraphicsUnit.Pixel);
-
-            return testFont.Name == fontFamilyName;
+            using (Font testFont = new Font(fontFamilyName, emSize, FontStyle.Regular, GraphicsUnit.Pixel))
+            {
+                return testFont.Name == fontFamilyName;
+            }
         }
 
         /// <summary>

@@ -30,12 +30,12 @@ namespace ReportViewer
         {
             // Resets the buffer for each Optimize document; a DateEntry seen before Optimize would
             // hit a null list.
-            if (xmlReader.IsStartElement("Optimize"))
+            if (XmlNodeType.Element == xmlReader.NodeType && xmlReader.IsStartElement("Optimize"))
             {
                 _last30Days = new List<string>();
                 return false;
             }
-            else if (xmlReader.IsStartElement("DateEntry"))
+            else if (XmlNodeType.Element == xmlReader.NodeType && xmlReader.IsStartElement("DateEntry"))
             {
                 // Assumes Date is the first child of DateEntry; the child elements after it are
                 // copied verbatim as raw XML.

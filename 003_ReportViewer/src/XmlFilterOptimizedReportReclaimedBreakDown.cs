@@ -13,14 +13,13 @@ namespace ReportViewer
     public class XmlFilterOptimizedReportReclaimedBreakDown : XmlFilter
     {
         private Dictionary<string, decimal> _fileTypeTotals;
-        private Regex _matchReclaimedElementName;
+        private readonly Regex _matchReclaimedElementName = new Regex("^Reclaimed([A-Za-z]+)$");
 
         protected override bool ProcessNode(XmlReader reader, XmlWriter writer)
         {
-            if (reader.IsStartElement("Optimize"))
+            if (XmlNodeType.Element == reader.NodeType && reader.IsStartElement("Optimize"))
             {
                 _fileTypeTotals = new Dictionary<string, decimal>();
-                _matchReclaimedElementName = new Regex("^Reclaimed([A-Za-z]+)$");
                 return false;
             }
             else if (XmlNodeType.Element == reader.NodeType)
