@@ -5,8 +5,8 @@ namespace SharedCS.BaseCounters
     {
         void        Clear();
         /// <summary>
-        /// Adds to the running size, while the Update methods overwrite the totals with absolute
-        /// values.
+        /// Adds to the running size; the Update methods add to the totals too, as the buffers that
+        /// merge each folder's counts rely on.
         /// </summary>
         void        AddFileSize(ulong size);
 
@@ -19,7 +19,7 @@ namespace SharedCS.BaseCounters
     }
 
     /// <summary>
-    /// A running ulong total with add, increment and overwrite operations.
+    /// A running ulong total with add, increment and update operations; update adds as add does.
     /// </summary>
     public interface IULongCount
     {

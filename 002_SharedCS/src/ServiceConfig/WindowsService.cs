@@ -144,42 +144,45 @@ namespace SharedCS.ServiceConfig
 		/// </summary>
 		public void Refresh()
 		{
+			// Not disposed here: the object is kept for later property reads and calls.
 			ManagementObject svc = new ManagementObject(new ManagementPath(_query));
-			try
 			{
-				// Reading Properties forces the WMI fetch, so lookup errors surface here
-				// rather than at a later property read.
-				PropertyDataCollection props = svc.Properties;
-			}
-			catch(ManagementException me)
-			{
-				switch(me.ErrorCode)
+				try
 				{
-					case ManagementStatus.NotFound:
-						throw new WindowsServiceException(
-							WindowsServiceException.ReasonCode.NoSuchService, 
-							me);
-					case ManagementStatus.AccessDenied:
-						throw new WindowsServiceException(
-							WindowsServiceException.ReasonCode.AccessDenied,
-							me);
-					default:
-						throw new WindowsServiceException(
-							WindowsServiceException.ReasonCode.UnknownError,
-							me);
+					// Reading Properties forces the WMI fetch, so lookup errors surface here
+					// rather than at a later property read.
+					PropertyDataCollection props = svc.Properties;
 				}
-			}
-			catch(Exception e)
-			{
-				// Sibling catch: it wraps any other failure as UnknownError, but does not
-				// catch the exceptions thrown from the ManagementException handler above.
-				throw new WindowsServiceException(
-					WindowsServiceException.ReasonCode.UnknownError, e);
-			}
+				catch(ManagementException me)
+				{
+					switch(me.ErrorCode)
+					{
+						case ManagementStatus.NotFound:
+							throw new WindowsServiceException(
+								WindowsServiceException.ReasonCode.NoSuchService, 
+								me);
+						case ManagementStatus.AccessDenied:
+							throw new WindowsServiceException(
+								WindowsServiceException.ReasonCode.AccessDenied,
+								me);
+						default:
+							throw new WindowsServiceException(
+								WindowsServiceException.ReasonCode.UnknownError,
+								me);
+					}
+				}
+				catch(Exception e)
+				{
+					// Sibling catch: it wraps any other failure as UnknownError, but does not
+					// catch the exceptions thrown from the ManagementException handler above.
+					throw new WindowsServiceException(
+						WindowsServiceException.ReasonCode.UnknownError, e);
+				}
 
-			// Replaced only after a successful fetch; on failure the previously held object
-			// stays in place.
-			_svc = svc;
+				// Replaced only after a successful fetch; on failure the previously held object
+				// stays in place.
+				_svc = svc;
+			}
 		}
 
 		/// <summary>
