@@ -4,6 +4,7 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using NXServer;
 using ReportViewer;
 using SharedCS;
@@ -40,6 +41,19 @@ namespace Tests
             storage.LogCounters();
             Assert.Equal(4UL, counters.LastCounters[nonCandidate].TotalFileCount);
             Assert.Equal(35UL, counters.LastCounters[nonCandidate].TotalFileSize);
+        }
+
+        [Fact]
+        public async Task ASubFolderRuleWithNoRootBeforeItHasNoParentFolder()
+        {
+            List<Location> locs = new List<Location>
+            {
+                new Location(@"\tmp\a\x", null, null, Location.RuleType.ExclSubfolderRule),
+                new Location(@"\tmp\a\y", null, null, Location.RuleType.ExclSubfolderRule),
+            };
+            Task<Location> parent = Task.Run(() => LocationUtils.GetParentFolderForSubFolderRule(locs[1], locs));
+            Assert.Same(parent, await Task.WhenAny(parent, Task.Delay(10000)));
+            Assert.Null(await parent);
         }
 
         private static Dictionary<string, IFileCounters> Counter(string name, ulong files, ulong size)

@@ -296,7 +296,7 @@ namespace SharedCS
                         indx--;
 
                         if (indx < 0)
-                            break;
+                            return null;
                     }
                 }
             }
