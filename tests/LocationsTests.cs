@@ -52,6 +52,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AnEntryOfOneQuoteLeavesTheOtherFoldersToAdd()
+        {
+            string b = TestFiles.NewFolder();
+            using (MainForm main = ProgramUnderTest.NewMainForm())
+            {
+                main.Show();
+                Dialogs.Answer(() => Dialogs.Press(main, "Add folders..."), dlg =>
+                {
+                    Dialogs.Find<TextBox>(dlg).Text = "\"\r\n" + TestFiles.Win(b);
+                    Dialogs.PressLater(dlg, "OK");
+                });
+                Assert.Contains(ProgramUnderTest.Rows(main), row => row.StartsWith(TestFiles.Win(b) + ",Folder,"));
+            }
+        }
+
+        [Fact]
         public void AFolderAlreadyAddedOrExcludedIsRefusedWithTheWarning()
         {
             string a = TestFiles.NewFolder();

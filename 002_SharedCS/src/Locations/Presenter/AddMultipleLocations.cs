@@ -51,7 +51,7 @@ namespace SharedCS.Locations.Presenter
                     string pathString = path.TrimEnd(trimEnds);
 
                     // Remove surrounding quotes if exists
-                    if (pathString.StartsWith("\"") && pathString.EndsWith("\""))
+                    if (pathString.Length > 1 && pathString.StartsWith("\"") && pathString.EndsWith("\""))
                     {
                         pathString = pathString.Substring(1, pathString.Length - 2);
                     }
