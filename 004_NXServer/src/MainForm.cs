@@ -38,8 +38,8 @@ namespace NXServer
         private readonly DataStorageCoordinator _storage;
         private readonly DBConnection _db;
         private readonly JobDataAccessor _jobs;
-        // The settings and file types presenters keep their view and model in static fields, so
-        // the program has one of each, shared by the main windows it opens.
+        // The program has one settings and one file types dialog, shared by the main windows it
+        // opens.
         private static readonly SettingsModel _settings = new SettingsModel();
         private static readonly FileTypesModel _fileTypes = new FileTypesModel();
         private static SettingsMVPDelegate _settingsDialog;

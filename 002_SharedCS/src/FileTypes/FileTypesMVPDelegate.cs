@@ -14,11 +14,10 @@ namespace SharedCS.FileTypes
         private FileTypesModel _model;
 
         /// <summary>
-        /// Static, so the view and presenter are shared by every instance of this class; a later
-        /// constructor call replaces the view but the existing presenter is kept.
+        /// Each instance keeps its own view and the presenter built over it.
         /// </summary>
-        private static IDetailedFileTypes _detailedFileTypesView;
-        private static DetailedFileTypes _fileTypesDlgPresenter;
+        private IDetailedFileTypes _detailedFileTypesView;
+        private DetailedFileTypes _fileTypesDlgPresenter;
 
         private List<FileTypeCategoryItem> _fileTypes;
 
@@ -49,8 +48,7 @@ namespace SharedCS.FileTypes
                 return;
             }
 
-            // Created once and reused, so SetUpTrees runs only on the first show with the first
-            // instance's model and file types.
+            // Created once per instance and reused, so SetUpTrees runs only on its first show.
             if (_fileTypesDlgPresenter == null)
             {
                 _fileTypesDlgPresenter = new DetailedFileTypes(_detailedFileTypesView, _model);

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace SharedCS.Settings
 {
     /// <summary>
-    /// Connects the dialog's events to the shared presenter only while OnChangeSettings runs, then
+    /// Connects the dialog's events to its presenter only while OnChangeSettings runs, then
     /// disconnects them so the next call starts clean.
     /// </summary>
     public class SettingsMVPDelegate 
@@ -11,10 +11,6 @@ namespace SharedCS.Settings
         private SettingsModel _model;
         private IResourceAccessor _accessor;
 
-        /// <summary>
-        /// The view is stored in a static field, so each new instance replaces the view that every
-        /// instance uses.
-        /// </summary>
         public SettingsMVPDelegate(ISettingsDlg settingsDlgView, SettingsModel model, IResourceAccessor accessor)
         {
             _settingsDlg = settingsDlgView; 
@@ -26,11 +22,10 @@ namespace SharedCS.Settings
                 
         public event SettingsDlgCancelledHandler SettingsDlgCancelled;
         /// <summary>
-        /// Static, so it is built once and kept bound to the view and model that were current at
-        /// that time; later instances reuse it.
+        /// Built once per instance, over this instance's view and model.
         /// </summary>
-        static DetailedSettings _settingsDlgPresenter = null;        
-        private static ISettingsDlg _settingsDlg = null;
+        DetailedSettings _settingsDlgPresenter = null;        
+        private ISettingsDlg _settingsDlg = null;
 
         private void InitialiseSettingsDialog()
         {
