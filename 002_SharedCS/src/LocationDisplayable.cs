@@ -45,11 +45,11 @@ namespace SharedCS
         }
 
         /// <summary>
-        /// The path hash is case-sensitive while Equals ignores case.
+        /// The path hash ignores case, as Equals does.
         /// </summary>
         public override int GetHashCode()
         {
-            return Location.Path.GetHashCode();
+            return Location.Path.ToLower().GetHashCode();
         }
     }
 }

@@ -74,12 +74,10 @@ namespace SharedCS.FileTypes
         {
             string filterString = string.Empty;
 
-            foreach (ExtensionType et in extensions)
+            for (int i = 0; i < extensions.Count; i++)
             {
-                filterString += et._extension;
-                // Compared by reference, not Equals. If the same instance as the last element
-                // appears earlier, that entry gets no separator.
-                if (et != extensions[extensions.Count - 1])
+                filterString += extensions[i]._extension;
+                if (i != extensions.Count - 1)
                 {
                     filterString += ":";
                 }

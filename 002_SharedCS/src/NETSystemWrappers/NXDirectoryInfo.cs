@@ -63,10 +63,9 @@ namespace SharedCS.NETSystemWrappers
         {
             this._fullName = dirPath;
             // The attributes are read through the long-path form so that paths over MAX_PATH still
-            // work. A failed call returns 0xFFFFFFFF, which is kept here as if every attribute
-            // flag were set.
-            FileAttributes fa = (FileAttributes)SharedCS.Win32FindFiles.Native.GetFileAttributesW(BasicPathUtils.AddLongPathPrefix(_fullName));
-            this._attributes = fa;
+            // work. A failed call returns 0xFFFFFFFF, which is kept as no attributes.
+            uint fa = SharedCS.Win32FindFiles.Native.GetFileAttributesW(BasicPathUtils.AddLongPathPrefix(_fullName));
+            this._attributes = fa == 0xFFFFFFFF ? 0 : (FileAttributes)fa;
         }
 
         /// <summary>

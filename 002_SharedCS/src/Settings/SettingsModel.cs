@@ -322,9 +322,7 @@ namespace SharedCS.Settings
             #region IntegerSettingsModelProperty methods
             public override bool IsValid(int entryNum)
             {
-                // Returns true only when entryNum is larger than the string count, so every index
-                // inside the list counts as invalid.
-                return _strings.Count < entryNum;
+                return entryNum >= 0 && entryNum < _strings.Count;
             }
 
             public List<string> GetStrings()

@@ -27,6 +27,8 @@ namespace SharedCS.Locations.Presenter
         /// </summary>
         public void OnAddSubFolderRule(string rootPath)
         {
+            // Cleared first so the first warning raised while opening the dialog is shown.
+            _suppressWarning = false;
             _iLocModel.ParentInclOfCurrentSubRule = rootPath;
             _iAddSubFolderRuleView.IsEditMode = false;
             _iAddSubFolderRuleView.SetTitleText(Properties.Resources.AddSubFolderRuleWindowTitle);
@@ -35,8 +37,6 @@ namespace SharedCS.Locations.Presenter
             _iAddSubFolderRuleView.SetInitialControlsState(rootPath);
             _iAddSubFolderRuleView.SelectFirstChildOfRoot();
             _iAddSubFolderRuleView.ShowAddSubFolderRuleView();
-            // Cleared last so the first warning raised while opening the dialog is shown.
-            _suppressWarning = false;
         }
 
         public void OnAcceptPath(string selPath, UniqueProfileID settingsProfID, UniqueProfileID filetypesProfID, bool isIncludePath)
