@@ -443,7 +443,7 @@ namespace Valmeria.AlsaRa
               // while it has not yet been found.
               if (!_bVersion)
               {
-                  if (GetAppVersion(strData) != string.Empty && GetAppVersion(strData) != "")
+                  if (GetAppVersion(strData) != string.Empty)
                   {
                      _appVersion = GetAppVersion(strData);
                       _bVersion = true;
@@ -456,7 +456,7 @@ namespace Valmeria.AlsaRa
               }
               if (!_bCulture)
               {
-                  if (GetAppCulture(strData) != string.Empty && GetAppCulture(strData) != "")
+                  if (GetAppCulture(strData) != string.Empty)
                   {
                      _appCulture = GetAppCulture(strData);
                       _bCulture = true;

@@ -4,9 +4,6 @@ using System.Text;
 using System.Runtime.InteropServices;
 using System.Runtime.ConstrainedExecution;
 
-using CancelCallback = System.Delegate;
-using ProgressCallback = System.Delegate;
-
 namespace Valmeria.AlsaRa
 {
     /// <summary>
