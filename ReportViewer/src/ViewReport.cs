@@ -27,9 +27,9 @@ namespace ReportViewer
         /// </summary>
         private static void PreviewFormEx_VisibleChanged(object sender, EventArgs e)
         {
-            ((BarManager)((PrintPreviewFormEx)sender).PrintBarManager).AllowQuickCustomization = false;
-            ((BarManager)((PrintPreviewFormEx)sender).PrintBarManager).Bars[2].OptionsBar.DrawDragBorder = false;
-            ((BarManager)((PrintPreviewFormEx)sender).PrintBarManager).Bars[0].OptionsBar.DrawDragBorder = false;
+            ((PrintPreviewFormEx)sender).PrintBarManager.AllowQuickCustomization = false;
+            ((PrintPreviewFormEx)sender).PrintBarManager.Bars[2].OptionsBar.DrawDragBorder = false;
+            ((PrintPreviewFormEx)sender).PrintBarManager.Bars[0].OptionsBar.DrawDragBorder = false;
         }
 
         public void OpenOptimizeLiveReportView(TextReader xmlReader)

@@ -41,7 +41,7 @@ namespace ReportViewer
                         string sValue = reader.ReadString();
                         // Values must be invariant-culture decimals; a bad value throws and fails
                         // the whole report.
-                        _fileTypeTotals[match.Groups[1].Value] += decimal.Parse(sValue, NumberFormatInfo.InvariantInfo);
+                        _fileTypeTotals[fileType] += decimal.Parse(sValue, NumberFormatInfo.InvariantInfo);
 
                         writer.WriteStartElement(elementName);
                         writer.WriteString(sValue);
