@@ -175,7 +175,7 @@ namespace SharedCS
             if (Native.INVALID_HANDLE_VALUE == dirHandle)
             {
                 // 5 = ERROR_ACCESS_DENIED
-                if (5 == Marshal.GetLastWin32Error())
+                if ((int)Native.ERROR_CODE.ERROR_ACCESS_DENIED == Marshal.GetLastWin32Error())
                 {
                     accessDenied = true;
                     return;
