@@ -38,7 +38,7 @@ namespace SharedCS
         {
             locations.Sort();
             matchedLoc = null;
-            bool isExclRuleAlreadyExisting = (loc.FolderType == Location.RuleType.ExclSubfolderRule);
+            bool isExclRule = (loc.FolderType == Location.RuleType.ExclSubfolderRule);
             var hasExistingPathParent = false;
             var isNewPathRoot = false;
 
@@ -59,7 +59,7 @@ namespace SharedCS
                 // A new root never inherits exclude semantics, so the root-profile check below is
                 // not skipped.
                 isNewPathRoot = true;
-                isExclRuleAlreadyExisting = false;
+                isExclRule = false;
             }
             else if (matchedLoc != null)
             {
@@ -110,7 +110,7 @@ namespace SharedCS
                 // false. If C is an exclude path we don't check the profile since the user
                 // can see the exclude path in the folder window and they can't adjust
                 // a profile associated with them
-                if (!isExclRuleAlreadyExisting)
+                if (!isExclRule)
                 {
                     // When no sub-rule covers loc, the enclosing root decides, and a different
                     // profile means loc is added.
@@ -374,10 +374,10 @@ namespace SharedCS
 
             warningText = String.Empty;
             bool isJunction = false;
-            bool contGetGWin7GwHangBug = false;
+            bool accessDenied = false;
 
-            BasicPathUtils.IsFolderAccessDenied(path, out contGetGWin7GwHangBug);
-            if (!contGetGWin7GwHangBug)
+            BasicPathUtils.IsFolderAccessDenied(path, out accessDenied);
+            if (!accessDenied)
             {
                 isJunction = ContainsReparsePoint(path);
             }
@@ -395,12 +395,12 @@ namespace SharedCS
             // Checks each prefix of the path ("C:\", "C:\A\", ...), so a junction anywhere along
             // the path counts.
             var pathSplit = path.Split('\\');
-            var replParsePath = "";
+            var prefixPath = "";
 
-            foreach (var sep in pathSplit)
+            foreach (var segment in pathSplit)
             {
-                replParsePath += sep + '\\';
-                if (JunctionPoint.Exists(replParsePath))
+                prefixPath += segment + '\\';
+                if (JunctionPoint.Exists(prefixPath))
                     return true;
             }
 
@@ -415,9 +415,9 @@ namespace SharedCS
             {
                 var numConversions = 0;
                 var convNecess = false;
-                var continueBadGw7GetPathHangfix = false;
-                BasicPathUtils.IsFolderAccessDenied(path, out continueBadGw7GetPathHangfix);
-                if (!continueBadGw7GetPathHangfix)
+                var accessDenied = false;
+                BasicPathUtils.IsFolderAccessDenied(path, out accessDenied);
+                if (!accessDenied)
                 {
                     convNecess = ContainsReparsePoint(path);
                 }
