@@ -161,7 +161,7 @@ namespace SharedCS
         public void UpdateSizing()
         {
             var updater = new CustomTaskDialogFormFormatter();
-            updater.UpdateLayout((ICustomTaskDialogForm) this);
+            updater.UpdateLayout(this);
             MakeCentral();
         }
 
@@ -219,7 +219,7 @@ namespace SharedCS
                 simpleButton3.Hide();
                 layoutControlItem3.Visibility = LayoutVisibility.Never;
             }
-            iconPictureEdit.Image = (config.icon);
+            iconPictureEdit.Image = config.icon;
             // Any value other than Button2 or Button3 makes button 1 the Enter button. If that
             // value names a hidden button, Enter still points at it.
             switch (config.acceptButton)
@@ -288,7 +288,7 @@ namespace SharedCS
 
         public void SetIcon(System.Drawing.Bitmap icon)
         {
-            iconPictureEdit.Image = (icon);
+            iconPictureEdit.Image = icon;
         }
 
         public void SetCursor(Cursor cursor)
