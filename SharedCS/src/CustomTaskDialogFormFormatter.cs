@@ -164,7 +164,7 @@ namespace SharedCS
             // Content wraps to whatever width the dialog ended up with, so it never widens the
             // dialog.
             var contentWidth = dialogWidth - contentPadding;
-            var ContentHeight = ((0 < form.ContentTextControl.Text.Length) ?
+            var contentHeight = ((0 < form.ContentTextControl.Text.Length) ?
                 textBlockHeightWithoutMargins(contentWidth, contentGraphics, form.ContentTextControl) : 0) +
                 form.ContentTextControl.Margin.Top + form.ContentTextControl.Margin.Bottom +
                 form.ContentTextControl.Padding.Top + form.ContentTextControl.Padding.Bottom +
@@ -180,11 +180,11 @@ namespace SharedCS
             if (form.HelpLinkLayoutControl.Visibility == LayoutVisibility.Always)
                 form.ClientSize = new Size(formWidth,
                     (form.ClientSize.Height - (form.ContentLayoutControl.Height + form.HeaderLayoutControl.Height + form.HelpLinkLayoutControl.Height))
-                    + ContentHeight + textHeight + helpLinkHeight);
+                    + contentHeight + textHeight + helpLinkHeight);
             else
                 form.ClientSize = new Size(formWidth,
                     (form.ClientSize.Height - (form.ContentLayoutControl.Height + form.HeaderLayoutControl.Height))
-                    + ContentHeight + textHeight);
+                    + contentHeight + textHeight);
             if (xShift > 0)
                 form.Location = new Point(form.Location.X - (int)(xShift * 0.5), form.Location.Y);
 
