@@ -10,7 +10,7 @@ namespace SharedCS
     {
         private const string _eventLog = "Application";
         private static string _eventSource = "";
-        private const string _congigEventLogSourceKey = "EventLogSource";
+        private const string _configEventLogSourceKey = "EventLogSource";
         private static EventLog _log = null;
         private static AppConfigReaderWriter _configReader = new AppConfigReaderWriter();
 
@@ -20,7 +20,7 @@ namespace SharedCS
             try
             {
                 // A config read failure leaves the source name empty, so no log is opened.
-                _configReader.ReadValue(_congigEventLogSourceKey, out _eventSource);
+                _configReader.ReadValue(_configEventLogSourceKey, out _eventSource);
             }
             catch (System.Exception)
             {
