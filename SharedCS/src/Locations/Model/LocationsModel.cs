@@ -155,14 +155,14 @@ namespace SharedCS.Locations.Model
         {
             // Paths are compared exactly and case-sensitively here; if nothing matches, the list
             // is still persisted and listeners are notified.
-            Location _loc = _locations.Find(delegate(Location loc) { return loc.Path == existingPath; });
+            Location locToEdit = _locations.Find(delegate(Location loc) { return loc.Path == existingPath; });
 
-            if (_loc != null)
+            if (locToEdit != null)
             {
-                _loc.Path = newPath;
-                _loc.SettingsProfID = settingsProfID;
-                _loc.FiletypesProfID = filetypesProfID;
-                _loc.FolderType = type;
+                locToEdit.Path = newPath;
+                locToEdit.SettingsProfID = settingsProfID;
+                locToEdit.FiletypesProfID = filetypesProfID;
+                locToEdit.FolderType = type;
             }
 
             LocationUtils.EnsureWellFormed(_locations);
@@ -459,9 +459,9 @@ namespace SharedCS.Locations.Model
             bool foundAtLeastOneSubfolder = false;
 
             Native.WIN32_FIND_DATAW data;
-            IntPtr ff = IntPtr.Zero;
-            ff = Native.FindFirstFileW(path + "\\*", out data);
-            bool firstFindWasOK = ff != Native.INVALID_HANDLE_VALUE;
+            IntPtr findHandle = IntPtr.Zero;
+            findHandle = Native.FindFirstFileW(path + "\\*", out data);
+            bool firstFindWasOK = findHandle != Native.INVALID_HANDLE_VALUE;
 
             if (firstFindWasOK)
             {
@@ -474,9 +474,9 @@ namespace SharedCS.Locations.Model
                         foundAtLeastOneSubfolder = true;
                         break;
                     }
-                } while (Native.FindNextFile(ff, out data));
+                } while (Native.FindNextFile(findHandle, out data));
 
-                Native.FindClose(ff);
+                Native.FindClose(findHandle);
             }
 
             return foundAtLeastOneSubfolder;
@@ -494,10 +494,10 @@ namespace SharedCS.Locations.Model
             if (null != _iSettingsProfAccessor)
             {
                 ReadOnlyCollection<IBaseProfile> profs = _iSettingsProfAccessor.GetProfiles();
-                string _name = ConvertProfIDToName(profId, profs);
-                if (!string.IsNullOrEmpty(_name))
+                string foundName = ConvertProfIDToName(profId, profs);
+                if (!string.IsNullOrEmpty(foundName))
                 {
-                    name = _name;
+                    name = foundName;
                 }
                 else
                 {
@@ -515,16 +515,16 @@ namespace SharedCS.Locations.Model
             if (null != _iFileTypesProfAccessor)
             {
                 ReadOnlyCollection<IBaseProfile> profs = _iFileTypesProfAccessor.GetProfiles();
-                string _name = ConvertProfIDToName(profId, profs);
+                string foundName = ConvertProfIDToName(profId, profs);
 
-                if (string.IsNullOrEmpty(_name))
+                if (string.IsNullOrEmpty(foundName))
                 {
-                    _name = _iFileTypesProfAccessor.GetExtraBuiltInProfileName(profId);
+                    foundName = _iFileTypesProfAccessor.GetExtraBuiltInProfileName(profId);
                 }
 
-                if (!string.IsNullOrEmpty(_name))
+                if (!string.IsNullOrEmpty(foundName))
                 {
-                    name = _name;
+                    name = foundName;
                 }
                 else
                 {
