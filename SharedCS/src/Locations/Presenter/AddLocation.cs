@@ -81,7 +81,7 @@ namespace SharedCS.Locations.Presenter
         public void OnWarningChanged(string warning)
         {
             _iAddLocView.SetWarningVisibility(warning != string.Empty);
-            _iAddLocView.SetOKEnabled(warning == string.Empty ? true : false);
+            _iAddLocView.SetOKEnabled(warning == string.Empty);
         }
         #endregion
 

@@ -98,8 +98,7 @@ namespace SharedCS.Locations.View
             // as the designer's ImageAlignToText sets.
             ImageList warningImage = new ImageList();
             warningImage.ColorDepth = ColorDepth.Depth32Bit;
-            Image img = Properties.Resources.Warning;
-            warningImage.Images.Add(img);
+            warningImage.Images.Add(Properties.Resources.Warning);
             warningLabel.Appearance.ImageList = warningImage;
             warningLabel.Appearance.ImageIndex = 0;
             warningLabel.Appearance.ForeColor = _resourceAccessor.WarningTextColour;
@@ -158,8 +157,8 @@ namespace SharedCS.Locations.View
                 if (BasicPathUtils.IsPathNetworkPath(pathToSelect))
                 {
                     // Expand the Network special folder to show its contents.
-                    var newtorkPidl = addLocationFolderView.Utilities.GetSpecialFolderPIDL(SpecialFolders.Network);
-                    addLocationFolderView.SelectNode(newtorkPidl, false, true);
+                    var networkPidl = addLocationFolderView.Utilities.GetSpecialFolderPIDL(SpecialFolders.Network);
+                    addLocationFolderView.SelectNode(networkPidl, false, true);
                     networkPath = true;
                 }
                 else
