@@ -64,8 +64,8 @@ namespace SharedCS.NETSystemWrappers
             this._fullName = dirPath;
             // The attributes are read through the long-path form so that paths over MAX_PATH still
             // work. A failed call returns 0xFFFFFFFF, which is kept as no attributes.
-            uint fa = SharedCS.Win32FindFiles.Native.GetFileAttributesW(BasicPathUtils.AddLongPathPrefix(_fullName));
-            this._attributes = fa == 0xFFFFFFFF ? 0 : (FileAttributes)fa;
+            uint attributes = SharedCS.Win32FindFiles.Native.GetFileAttributesW(BasicPathUtils.AddLongPathPrefix(_fullName));
+            this._attributes = attributes == 0xFFFFFFFF ? 0 : (FileAttributes)attributes;
         }
 
         /// <summary>
@@ -130,20 +130,20 @@ namespace SharedCS.NETSystemWrappers
         #region private methods
 
         private void InternalGetDirectoriesAndFiles(string path
-                                        , out List<NETSystemWrappers.INXDirectoryInfo> SubDirs
-                                        , out List<NETSystemWrappers.INXFileInfo> SubFiles
-                                        , out bool? InAccessible
-                                        , out int? InaccessibleErrorCode)
+                                        , out List<NETSystemWrappers.INXDirectoryInfo> subDirs
+                                        , out List<NETSystemWrappers.INXFileInfo> subFiles
+                                        , out bool? isInaccessible
+                                        , out int? errorCode)
         {
             // The prefix lets FindFirstFileW accept paths longer than MAX_PATH; children are built
             // from this prefixed path and stripped again below.
             path = BasicPathUtils.AddLongPathPrefix(path);
 
-            SubDirs = new List<NETSystemWrappers.INXDirectoryInfo>();
-            SubFiles = new List<NETSystemWrappers.INXFileInfo>();
+            subDirs = new List<NETSystemWrappers.INXDirectoryInfo>();
+            subFiles = new List<NETSystemWrappers.INXFileInfo>();
 
-            InAccessible = false;
-            InaccessibleErrorCode = 0;
+            isInaccessible = false;
+            errorCode = 0;
 
             IntPtr INVALID_HANDLE_VALUE = new IntPtr(-1);
             SharedCS.Win32FindFiles.Native.WIN32_FIND_DATAW findData;
@@ -170,7 +170,7 @@ namespace SharedCS.NETSystemWrappers
                         {
                             // NOTE: Remove long path prefix modifies the file path (ReconcileFolderFixup())
                             NXDirectoryInfo subdir = new NXDirectoryInfo(BasicPathUtils.RemoveLongPathPrefix(fullpath), findData.dwFileAttributes);
-                            SubDirs.Add(subdir);
+                            subDirs.Add(subdir);
                         }
                         else
                         {
@@ -183,7 +183,7 @@ namespace SharedCS.NETSystemWrappers
                                  !((findData.dwReserved0 & (long)SharedCS.Win32FindFiles.Native.ReparseTag.ReparseTagDedup) == (long)SharedCS.Win32FindFiles.Native.ReparseTag.ReparseTagDedup);
                             // NOTE: Remove long path prefix modifies the file path (ReconcileFolderFixup())
                             NXFileInfo subfile = new NXFileInfo(BasicPathUtils.RemoveLongPathPrefix(fullpath), fileSize, reparseTagDedup);
-                            SubFiles.Add(subfile);
+                            subFiles.Add(subfile);
                         }
                     } while (SharedCS.Win32FindFiles.Native.FindNextFile(findHandle, out findData));
                 }
@@ -193,20 +193,20 @@ namespace SharedCS.NETSystemWrappers
                         (1)RootSubrule(c:/user.me), a file, warning message - "Task "Scan Task1" failed to process the RootSubrule(c:/user.me),  because of file not found."
                         (2)RootSubrule(d:/invalidDir/), a directory -AccessIsDenined, warning message - "Task "Scan Task1" failed to process the RootSubrule(d:/invalidDir/),  because of file or directory  access is denined."
                      */
-                    InAccessible = true;
+                    isInaccessible = true;
                     // The error is logged with the unprefixed path, so the log shows the path the
                     // user entered.
                     string rootSubruleErrStr = BasicPathUtils.RemoveLongPathPrefix(path);
                     // Must be read straight after the failed FindFirstFileW call, before any other
                     // call that could overwrite the last error.
-                    InaccessibleErrorCode = Marshal.GetLastWin32Error();
-                    if ((int)SharedCS.Win32FindFiles.Native.ERROR_CODE.ERROR_ACCESS_DENIED == InaccessibleErrorCode)
+                    errorCode = Marshal.GetLastWin32Error();
+                    if ((int)SharedCS.Win32FindFiles.Native.ERROR_CODE.ERROR_ACCESS_DENIED == errorCode)
                     {
                         NXLogger.LogInfo(String.Format("Failed to access directory: {0}, Error: {1}", rootSubruleErrStr, "ACCESS IS DENIED"));
                     }
                     else
                     {
-                        NXLogger.LogInfo(String.Format("Failed to access directory: {0}, Last Error: {1}", rootSubruleErrStr, InaccessibleErrorCode));
+                        NXLogger.LogInfo(String.Format("Failed to access directory: {0}, Last Error: {1}", rootSubruleErrStr, errorCode));
                     }
                 }
                 return;
