@@ -119,9 +119,9 @@ namespace SharedCS.FileTypes.Presenter
         // Sets up the tree view in the UI based on what's in the list fileTypes and the contents of the counter represented in the model
         public void SetUpTrees(List<FileTypeCategoryItem> fileTypes)
         {
-            foreach (FileTypeCategoryItem pair in fileTypes)
+            foreach (FileTypeCategoryItem item in fileTypes)
             {
-                CreateNodeSubtree(pair.displayName, pair.category, pair.hasSubNodes);
+                CreateNodeSubtree(item.displayName, item.category, item.hasSubNodes);
             }
         }
 
