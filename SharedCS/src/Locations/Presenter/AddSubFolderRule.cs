@@ -59,7 +59,7 @@ namespace SharedCS.Locations.Presenter
 
             path = _iLocModel.CheckPath(path, out pathWarning, _iResourcesAccessor);
 
-            bool bSelPathAlreadyExcluded = BasicPathUtils.PathAEqualsPathB(path, _iLocModel.CurrentLocationSelection);
+            bool bSelPathIsCurrentSelection = BasicPathUtils.PathAEqualsPathB(path, _iLocModel.CurrentLocationSelection);
             Location matchedLocation = null;
             if (string.Empty == pathWarning)
             {
@@ -69,7 +69,7 @@ namespace SharedCS.Locations.Presenter
 
                 // This branch already catches every include rule inside an existing location, so
                 // below only exclude rules can still reach the nested checks.
-                if (bSelPathAlreadyExcluded || (bLocationToAddIsWithinExistingLoc && Location.RuleType.InclSubfolderRule == ruleType))
+                if (bSelPathIsCurrentSelection || (bLocationToAddIsWithinExistingLoc && Location.RuleType.InclSubfolderRule == ruleType))
                 {
                     pathWarning = Properties.Resources.LocationAlreadyAddedWarningString;
                 }
