@@ -44,8 +44,7 @@ namespace SharedCS.ServiceConfig {
 
             System.Windows.Forms.ImageList imagelist40x40 = new System.Windows.Forms.ImageList();
             imagelist40x40.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
-            System.Drawing.Image image = SharedCS.Properties.Resources.alert;
-            imagelist40x40.Images.Add(image);
+            imagelist40x40.Images.Add(SharedCS.Properties.Resources.alert);
 
             this.warningLabel.Appearance.ImageList = imagelist40x40;
             this.warningLabel.Appearance.ImageIndex = 0;
@@ -61,8 +60,7 @@ namespace SharedCS.ServiceConfig {
             // When an account is in use, both password boxes get the same fixed placeholder so the
             // match check passes. The real password is never loaded, so saving without retyping
             // passes this text on as the password.
-            string password = checkLocalSystem.Checked ? "" : "xxxxxxxxxxxxxxxx";
-            this.Password = password;
+            this.Password = checkLocalSystem.Checked ? "" : "xxxxxxxxxxxxxxxx";
 
             // Modal: this returns only once the dialog closes, either by Cancel or by the
             // presenter calling Close after a successful save.

@@ -90,9 +90,7 @@ namespace SharedCS.ServiceConfig.Model {
             }
             catch(Win32Exception e)
             {
-                int errorCode = e.NativeErrorCode;
-
-                switch(errorCode)
+                switch(e.NativeErrorCode)
                 {
                     // Win32 codes 5 (access denied) and 267 (invalid directory name) are both
                     // treated as the account lacking access. 1326 is a logon failure; any other
