@@ -67,13 +67,13 @@ namespace SharedCS.Report.MVPs.Presenter {
         }
 
         public void OnDeleteSelectedReports() {
-            List<string> lableNames = _iView.GetSelectedReports();
+            List<string> selectedReportNames = _iView.GetSelectedReports();
             List<string> reportsWithoutNotviewable = _iModel.GetReportsList();
             reportsWithoutNotviewable = FilterReports(reportsWithoutNotviewable);
             List<string> selectedReports = new List<string>();
-            foreach (var lableName in lableNames)
+            foreach (var reportName in selectedReportNames)
             {
-                selectedReports.Add(lableName);
+                selectedReports.Add(reportName);
 
             }
             DeleteReports(selectedReports);
