@@ -33,12 +33,12 @@ namespace SharedCS.Report.Dialog
             // SetNoReportsLabelToVisible.
             noReportsLabel.Visible = false;
             treeListReports.ClearNodes();
-            DevExpress.XtraTreeList.Nodes.TreeListNode node = null;
+            DevExpress.XtraTreeList.Nodes.TreeListNode parentNode = null;
             
             int index = 0;
             foreach (var report in reports)
             {
-                DevExpress.XtraTreeList.Nodes.TreeListNode currentNode = treeListReports.AppendNode(new object[] { report.Key }, node);
+                DevExpress.XtraTreeList.Nodes.TreeListNode currentNode = treeListReports.AppendNode(new object[] { report.Key }, parentNode);
                 currentNode.Tag = report.Value;
                 index++;
             }
@@ -122,7 +122,7 @@ namespace SharedCS.Report.Dialog
             DevExpress.XtraTreeList.TreeListHitInfo myTreeInfo = (sender as DevExpress.XtraTreeList.TreeList).CalcHitInfo((sender as DevExpress.XtraTreeList.TreeList).PointToClient(Control.MousePosition));
             if (myTreeInfo.Node != null)
             {
-                TreeListNode node = myTreeInfo.Node as TreeListNode;
+                TreeListNode node = myTreeInfo.Node;
                     if (OpenDoubleClickedReport != null)
                 {
                     // Expects every node to have a Tag, since ToString is called on it without a
