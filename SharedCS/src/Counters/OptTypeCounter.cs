@@ -19,7 +19,7 @@ namespace SharedCS.Counters
             }
             // The estimate is recomputed from all non-skipped bytes each time; e.g. 1000 bytes
             // with 200 skipped at 65% gives 800 * 65 / 100 = 520.
-            _reclaimedFileSize = ((ulong)(_fileSize - _skippedFileSize) * ((ulong)_percentageReduction)) / 100;
+            _reclaimedFileSize = ((_fileSize - _skippedFileSize) * ((ulong)_percentageReduction)) / 100;
         }
 
         public void UpdateOptSuccess(ulong fileSize, ulong optFileSize)

@@ -196,7 +196,7 @@ namespace SharedCS.Settings
 
             public override IAbstractSettingsModelProperty Clone()
             {
-                return (IAbstractSettingsModelProperty)new IntegerSettingsModelProperty(this);
+                return new IntegerSettingsModelProperty(this);
             }
 
             #endregion
@@ -249,7 +249,7 @@ namespace SharedCS.Settings
 
             public override IAbstractSettingsModelProperty Clone()
             {
-                return (IAbstractSettingsModelProperty)new BooleanSettingsModelProperty(this);
+                return new BooleanSettingsModelProperty(this);
             }
 
             #endregion
@@ -307,7 +307,7 @@ namespace SharedCS.Settings
 
             public override IAbstractSettingsModelProperty Clone()
             {
-                return (IAbstractSettingsModelProperty)new StringSettingsModelProperty(this);
+                return new StringSettingsModelProperty(this);
             }
             #endregion
 
@@ -480,7 +480,7 @@ namespace SharedCS.Settings
 
             public override IAbstractSettingsModelProperty Clone()
             {
-                return (IAbstractSettingsModelProperty)new JPEGDimensionsSettingsModelProperty(this);
+                return new JPEGDimensionsSettingsModelProperty(this);
             }
             #endregion
 
