@@ -214,9 +214,9 @@ namespace SharedCS.Settings
             /// <summary>
             /// -1 in either bound means no limit, so every value passes.
             /// </summary>
-            public override bool IsValid(int i)
+            public override bool IsValid(int value)
             {
-                return (_min != -1 && _max != -1 && (i < _min || i > _max)) ? false : true;
+                return (_min != -1 && _max != -1 && (value < _min || value > _max)) ? false : true;
             }
 
             public override bool HasConstraint(out int min, out int max)
@@ -263,7 +263,7 @@ namespace SharedCS.Settings
             #endregion
 
             #region IntegerSettingsModelProperty methods
-            public override bool IsValid(bool b)
+            public override bool IsValid(bool value)
             {
                 return true;
             }
@@ -778,13 +778,13 @@ namespace SharedCS.Settings
             props.Add(new BooleanSettingsModelProperty(InternalSettingType.ImgOptWordResize, ExternalSettingType.ImgOptWordResize, "Enable resizing Word", true));
             props.Add(new BooleanSettingsModelProperty(InternalSettingType.ImgOptExcelResize, ExternalSettingType.ImgOptExcelResize, "Enable resizing Excel", true));
            
-            ImageDimensions.WidthHeight[] arrs3 = ImageDimensions.ImageDimensionsList;
+            ImageDimensions.WidthHeight[] msoDimensions = ImageDimensions.ImageDimensionsList;
             // 1600x1200 is the default. ResetCurrentIndex only selects it if ImageDimensionsList
             // holds that pair; otherwise the index stays at 0.
             props.Add(new DimensionsSettingsModelProperty(ExternalSettingType.ImgOptPowerPointSize, InternalSettingType.ImgOptPowerPointWidth, InternalSettingType.ImgOptPowerPointHeight, "Screen width PowerPoint",
-                                                          "Screen height PowerPoint", arrs3, 1600, 1200));
-            props.Add(new DimensionsSettingsModelProperty(ExternalSettingType.ImgOptWordSize, InternalSettingType.ImgOptWordWidth, InternalSettingType.ImgOptWordHeight, "Screen width Word", "Screen height Word", arrs3, 1600, 1200));
-            props.Add(new DimensionsSettingsModelProperty(ExternalSettingType.ImgOptExcelSize, InternalSettingType.ImgOptExcelWidth, InternalSettingType.ImgOptExcelHeight, "Screen width Excel", "Screen height Excel", arrs3, 1600, 1200));
+                                                          "Screen height PowerPoint", msoDimensions, 1600, 1200));
+            props.Add(new DimensionsSettingsModelProperty(ExternalSettingType.ImgOptWordSize, InternalSettingType.ImgOptWordWidth, InternalSettingType.ImgOptWordHeight, "Screen width Word", "Screen height Word", msoDimensions, 1600, 1200));
+            props.Add(new DimensionsSettingsModelProperty(ExternalSettingType.ImgOptExcelSize, InternalSettingType.ImgOptExcelWidth, InternalSettingType.ImgOptExcelHeight, "Screen width Excel", "Screen height Excel", msoDimensions, 1600, 1200));
 
             // JPEG quality is limited to 1..9, defaulting to 7 (8 for standalone JPEG). The limits
             // are only reported through HasConstraint and IsValid; the setter does not enforce
@@ -803,15 +803,15 @@ namespace SharedCS.Settings
             props.Add(new BooleanSettingsModelProperty(InternalSettingType.ImgOptPDFAllowJPEG, ExternalSettingType.ImgOptPDFAllowJPEG, "Enable JPEG conversion PDF", true));
 
             props.Add(new BooleanSettingsModelProperty(InternalSettingType.ImgOptPDFResize, ExternalSettingType.ImgOptPDFResize, "Enable resizing PDF", true));
-            ImageDimensions.WidthHeight[] arrs2 = ImageDimensions.ImageDimensionsList;
+            ImageDimensions.WidthHeight[] pdfAndJpegDimensions = ImageDimensions.ImageDimensionsList;
             props.Add(new DimensionsSettingsModelProperty(ExternalSettingType.ImgOptPDFSize, InternalSettingType.ImgOptPDFWidth, InternalSettingType.ImgOptPDFHeight, "Screen width PDF",
-                                                          "Screen height PDF", arrs2, 1600, 1200));
+                                                          "Screen height PDF", pdfAndJpegDimensions, 1600, 1200));
             props.Add(new IntegerSettingsModelProperty(InternalSettingType.ImgOptPDFJPEGQuality, ExternalSettingType.ImgOptPDFJPEGQuality, "JPEG quality PDF", 1, 9, 7));
             props.Add(new BooleanSettingsModelProperty(InternalSettingType.ImgOptPDFSubsetFonts, ExternalSettingType.ImgOptPDFSubsetFonts, "Subset embedded fonts PDF", true));
 
             props.Add(new BooleanSettingsModelProperty(InternalSettingType.ImgOptJPEGResize, ExternalSettingType.ImgOptJPEGResize, "Enable resizing JPEG", false));
             props.Add(new DimensionsSettingsModelProperty(ExternalSettingType.ImgOptJPEGSize, InternalSettingType.ImgOptJPEGWidth, InternalSettingType.ImgOptJPEGHeight, "Screen width JPEG",
-                                                          "Screen height JPEG", arrs2, 1600, 1200));
+                                                          "Screen height JPEG", pdfAndJpegDimensions, 1600, 1200));
             props.Add(new IntegerSettingsModelProperty(InternalSettingType.ImgOptJPEGJPEGQuality, ExternalSettingType.ImgOptJPEGJPEGQuality, "JPEG Quality JPEG", 1, 9, 8));
 
             props.Add(new BooleanSettingsModelProperty(InternalSettingType.ImgOptPowerPointIncludeSlideMasters, ExternalSettingType.ImgOptPowerPointIncludeSlideMasters,"Include slide masters PowerPoint", true));
@@ -1209,12 +1209,12 @@ namespace SharedCS.Settings
 
         private List<IAbstractSettingsModelProperty> CloneSettings(List<IAbstractSettingsModelProperty> settings)
         {
-            List<IAbstractSettingsModelProperty> colpy = new List<IAbstractSettingsModelProperty>();
+            List<IAbstractSettingsModelProperty> copy = new List<IAbstractSettingsModelProperty>();
             foreach (IAbstractSettingsModelProperty p in settings)
             {
-                colpy.Add(p.Clone());
+                copy.Add(p.Clone());
             }
-            return colpy;
+            return copy;
         }
 
         /// <summary>
@@ -1326,43 +1326,43 @@ namespace SharedCS.Settings
             switch (type)
             {
                 case ExternalSettingType.ImgOptPowerPointSize:
-                    BooleanSettingsModelProperty boolProp = GetSettingsModelProperty<BooleanSettingsModelProperty>(ExternalSettingType.ImgOptPowerPointResize);
-                    if (boolProp != null)
+                    BooleanSettingsModelProperty powerPointResizeProp = GetSettingsModelProperty<BooleanSettingsModelProperty>(ExternalSettingType.ImgOptPowerPointResize);
+                    if (powerPointResizeProp != null)
                     {
-                        enabled = boolProp.CurrentSetting;
+                        enabled = powerPointResizeProp.CurrentSetting;
                     }
                     break;
 
                 case ExternalSettingType.ImgOptWordSize:
-                    BooleanSettingsModelProperty boolProp2 = GetSettingsModelProperty<BooleanSettingsModelProperty>(ExternalSettingType.ImgOptWordResize);
-                    if (boolProp2 != null)
+                    BooleanSettingsModelProperty wordResizeProp = GetSettingsModelProperty<BooleanSettingsModelProperty>(ExternalSettingType.ImgOptWordResize);
+                    if (wordResizeProp != null)
                     {
-                        enabled = boolProp2.CurrentSetting;
+                        enabled = wordResizeProp.CurrentSetting;
                     }
                     break;
 
 
                 case ExternalSettingType.ImgOptExcelSize:
-                    BooleanSettingsModelProperty boolProp3 = GetSettingsModelProperty<BooleanSettingsModelProperty>(ExternalSettingType.ImgOptExcelResize);
-                    if (boolProp3 != null)
+                    BooleanSettingsModelProperty excelResizeProp = GetSettingsModelProperty<BooleanSettingsModelProperty>(ExternalSettingType.ImgOptExcelResize);
+                    if (excelResizeProp != null)
                     {
-                        enabled = boolProp3.CurrentSetting;
+                        enabled = excelResizeProp.CurrentSetting;
                     }
                     break;
 
                 case ExternalSettingType.ImgOptPDFSize:
-                    BooleanSettingsModelProperty boolProp4 = GetSettingsModelProperty<BooleanSettingsModelProperty>(ExternalSettingType.ImgOptPDFResize);
-                    if (boolProp4 != null)
+                    BooleanSettingsModelProperty pdfResizeProp = GetSettingsModelProperty<BooleanSettingsModelProperty>(ExternalSettingType.ImgOptPDFResize);
+                    if (pdfResizeProp != null)
                     {
-                        enabled = boolProp4.CurrentSetting;
+                        enabled = pdfResizeProp.CurrentSetting;
                     }
                     break;
 
                 case ExternalSettingType.ImgOptJPEGSize:
-                    BooleanSettingsModelProperty boolProp5 = GetSettingsModelProperty<BooleanSettingsModelProperty>(ExternalSettingType.ImgOptJPEGResize);
-                    if (boolProp5 != null)
+                    BooleanSettingsModelProperty jpegResizeProp = GetSettingsModelProperty<BooleanSettingsModelProperty>(ExternalSettingType.ImgOptJPEGResize);
+                    if (jpegResizeProp != null)
                     {
-                        enabled = boolProp5.CurrentSetting;
+                        enabled = jpegResizeProp.CurrentSetting;
                     }
                     break;
                 case ExternalSettingType.HidContPowerPointDiscardCropped:
@@ -1465,14 +1465,14 @@ namespace SharedCS.Settings
             List<SettingsPersistencyProfile> persistProfiles = new List<SettingsPersistencyProfile>();
             foreach (SettingsProfile sp in _settingsProfiles)
             {
-                SettingsPersistencyProfile SP = new SettingsPersistencyProfile
+                SettingsPersistencyProfile persistProf = new SettingsPersistencyProfile
                     (
                         sp.NameAndId.Name, 
                         sp.NameAndId.ID.ToString(),
                         SettingsPersistencyHelper.GetPersistencySettings(sp.Settings)
                     );
 
-                persistProfiles.Add(SP);
+                persistProfiles.Add(persistProf);
             }
 
             return new PersistProfiles<SettingsPersistencyProfile>(persistProfiles);
