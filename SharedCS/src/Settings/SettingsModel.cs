@@ -535,11 +535,9 @@ namespace SharedCS.Settings
                 ExternalSettingType curr = prop.GetExternalSettingType();
                 if (curr.Equals(type))
                 {
-                    T theProp = default(T);
                     try
                     {
-                        theProp = (T)prop;
-                        return theProp;
+                        return (T)prop;
                     }
                     catch (Exception)
                     {
@@ -570,9 +568,7 @@ namespace SharedCS.Settings
 
                 try
                 {
-                    SettingsPersistencyProfile list = persistProf;
-
-                    foreach (KeyValuePair<string, string> current in list.SettingsProps)
+                    foreach (KeyValuePair<string, string> current in persistProf.SettingsProps)
                     {
                         if (current.Key == null || current.Value == null)
                         {
@@ -1523,8 +1519,7 @@ namespace SharedCS.Settings
         {
             get
             {
-                List<ProfileNameIdPair> pairs = new List<ProfileNameIdPair>();
-                return pairs.AsReadOnly();
+                return new List<ProfileNameIdPair>().AsReadOnly();
             }
         }
 
