@@ -10,9 +10,9 @@ namespace SharedCS.Counters
         private long _numberOfFiles;
         private ulong _fileSize;
 
-        public TypeCounter(string TypeName)
+        public TypeCounter(string typeName)
         {
-            _typeName = TypeName;
+            _typeName = typeName;
         }
 
         /// <summary>

@@ -14,28 +14,28 @@ namespace SharedCS.Settings
         }
 
         /// <summary>
-        /// Throws if s is null or not in Guid format.
+        /// Throws if idText is null or not in Guid format.
         /// </summary>
-        public UniqueProfileID(string s)
+        public UniqueProfileID(string idText)
         {
-            _unique = new Guid(s);
+            _unique = new Guid(idText);
             _overrideGUIDFreeText = null;
         }
 
         /// <summary>
-        /// With useOverride, the free text s becomes the identity and the random Guid is kept only
+        /// With useOverride, the free text idText becomes the identity and the random Guid is kept only
         /// as a fallback for comparison.
         /// </summary>
-        public UniqueProfileID(string s, bool useOverride)
+        public UniqueProfileID(string idText, bool useOverride)
         {
             if (useOverride)
             {
-                _overrideGUIDFreeText = s;
+                _overrideGUIDFreeText = idText;
                 _unique = Guid.NewGuid();
             }
             else
             {
-                _unique = new Guid(s);
+                _unique = new Guid(idText);
                 _overrideGUIDFreeText = null;
             }
         }
