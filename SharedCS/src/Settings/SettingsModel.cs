@@ -262,7 +262,7 @@ namespace SharedCS.Settings
             }
             #endregion
 
-            #region IntegerSettingsModelProperty methods
+            #region BooleanSettingsModelProperty methods
             public override bool IsValid(bool value)
             {
                 return true;
@@ -281,7 +281,7 @@ namespace SharedCS.Settings
 
         private class StringSettingsModelProperty : AbstractSettingsSingleKeyModelProperty<int>
         {
-            #region IntegerSettingsModelProperty specific
+            #region StringSettingsModelProperty specific
 
             private readonly List<string> _strings;
 
@@ -319,7 +319,7 @@ namespace SharedCS.Settings
             }
             #endregion
 
-            #region IntegerSettingsModelProperty methods
+            #region StringSettingsModelProperty methods
             public override bool IsValid(int entryNum)
             {
                 return entryNum >= 0 && entryNum < _strings.Count;
