@@ -122,7 +122,7 @@ namespace SharedCS.Scanner.Model {
             foreach (KeyValuePair<string, IFileCounters> entry in counters) {
                 if (null != _fileCounters && !_fileCounters.Keys.Contains(entry.Key)) {
                     // grouping not found, first insert so add new
-                    _fileCounters[entry.Key] = (IFileCounters)new FileCounters(entry.Key);
+                    _fileCounters[entry.Key] = new FileCounters(entry.Key);
                 }
                 if (null != _fileCounters && _fileCounters.Keys.Contains(entry.Key)) {
                     // grouping found so update the count and the size values

@@ -118,7 +118,7 @@ namespace SharedCS.Scanner.Model {
             foreach (KeyValuePair<string, IFileCounters> entry in counters) {
                 if (null != _allFileCounters && !_allFileCounters.Keys.Contains(entry.Key)) {
                     // grouping not found, first insert so add new
-                    _allFileCounters[entry.Key] = (IFileCounters)new FileCounters(entry.Key);
+                    _allFileCounters[entry.Key] = new FileCounters(entry.Key);
                 }
                 if (null != _allFileCounters && _allFileCounters.Keys.Contains(entry.Key)) {
                     // grouping found so update the count and the size values
@@ -163,7 +163,7 @@ namespace SharedCS.Scanner.Model {
             // back to ulong.
             ulong candidateTotalSize = (ulong)_candidateFileList.Sum(x => (long)x.SizeBefore);
             string candidateName = FileCounterGroups.Groups.Candidate.ToString();
-            counters[candidateName] = (IFileCounters)new FileCounters(candidateName);
+            counters[candidateName] = new FileCounters(candidateName);
             counters[candidateName].UpdateFileCount(candidateCnt);
             counters[candidateName].UpdateFileSize(candidateTotalSize);
             // calc subcounters
@@ -181,7 +181,7 @@ namespace SharedCS.Scanner.Model {
                         _candidateFileList.Where(x => (long)x.AppStatus == entry.Key).ToList();
                     ulong count = (ulong)optResults.Count();
                     ulong totalSize = (ulong)optResults.Sum(x => (long)x.SizeBefore);
-                    counters[entry.Value] = (IFileCounters)new FileCounters(entry.Value);
+                    counters[entry.Value] = new FileCounters(entry.Value);
                     counters[entry.Value].UpdateFileCount(count);
                     counters[entry.Value].UpdateFileSize(totalSize);
                 }
@@ -191,10 +191,10 @@ namespace SharedCS.Scanner.Model {
             ulong optAfterCnt = (ulong)succeeded.Count();
             ulong optBeforeSize = (ulong)succeeded.Sum(x => (long)x.SizeBefore);
             ulong optAfterSize = (ulong)succeeded.Sum(x => (long)x.SizeAfter);
-            counters["OptimizedAfterCounts"] = (IFileCounters)new FileCounters("OptimizedAfterCounts");
+            counters["OptimizedAfterCounts"] = new FileCounters("OptimizedAfterCounts");
             counters["OptimizedAfterCounts"].UpdateFileCount(optAfterCnt);
             counters["OptimizedAfterCounts"].UpdateFileSize(optAfterSize);
-            counters["OptimizedBeforeCounts"] = (IFileCounters)new FileCounters("OptimizedBeforeCounts");
+            counters["OptimizedBeforeCounts"] = new FileCounters("OptimizedBeforeCounts");
             counters["OptimizedBeforeCounts"].UpdateFileCount(optAfterCnt);
             counters["OptimizedBeforeCounts"].UpdateFileSize(optBeforeSize);
             // calc non-candidates
@@ -204,11 +204,11 @@ namespace SharedCS.Scanner.Model {
                 IFileCounters nonCandidateCounter = _allFileCounters[nonCandidateName];
                 ulong nonCandidateSize = nonCandidateCounter.TotalFileSize;
                 ulong nonCandidateCount = nonCandidateCounter.TotalFileCount;
-                counters[nonCandidateName] = (IFileCounters)new FileCounters(nonCandidateName);
+                counters[nonCandidateName] = new FileCounters(nonCandidateName);
                 counters[nonCandidateName].UpdateFileCount(nonCandidateCount);
                 counters[nonCandidateName].UpdateFileSize(nonCandidateSize);
             } else {
-                counters[nonCandidateName] = (IFileCounters)new FileCounters(nonCandidateName);
+                counters[nonCandidateName] = new FileCounters(nonCandidateName);
                 counters[nonCandidateName].UpdateFileCount(0);
                 counters[nonCandidateName].UpdateFileSize(0);
             }

@@ -38,8 +38,7 @@ namespace SharedCS.Scanner.Model
       string assemblyLocation = Assembly.GetExecutingAssembly().Location;
       // The database file lives next to the executing assembly, so that folder must be writable.
       string dbPath = Path.Combine(Path.GetDirectoryName(assemblyLocation), "NXPScannerOptimizer.db");
-      var conn = "Data Source=" + dbPath + ";Version=3;foreign keys=True";
-      return conn;
+      return "Data Source=" + dbPath + ";Version=3;foreign keys=True";
     }
   }
 }
