@@ -101,7 +101,7 @@ namespace SharedCS.Scanner {
             foreach (INXFileInfo fileInfo in listFileInfo) {
                 // Default status for a file that passes the extension filter when no custom filter
                 // is set.
-                long statusCode = 1; //cleared.
+                long statusCode = (long)FileCounterGroups.Groups.FilterSuccess; //cleared.
 
                 if ((_fileExtFilter != null) && (_fileExtFilter.UseFile(fileInfo))) {
 

@@ -390,9 +390,7 @@ namespace SharedCS.Scanner
 						NowProvider now = new NowProvider();
 						// Ending status 2 is written for an aborted run; the completed path writes
 						// 1.
-						UInt64 endRunAbortingStatus = 2;
-
-						_jobDataAccessor.EndRun(now, endRunAbortingStatus);
+						_jobDataAccessor.EndRun(now, (ulong)JobStatus.RunAborted);
                         _reportGenerator.Generate();
                         ClearData();
 
@@ -476,8 +474,7 @@ namespace SharedCS.Scanner
             }
             else
             {
-                UInt64 endRunAbortingStatus = 2;
-                _jobDataAccessor.EndRun(now, endRunAbortingStatus);
+                _jobDataAccessor.EndRun(now, (ulong)JobStatus.RunAborted);
                 _reportGenerator.Generate();
                 ClearData();
                 _statusView.SetStartButtonText("Start");
@@ -574,9 +571,8 @@ namespace SharedCS.Scanner
 						_statusView.SetStartButtonText("Start");
 
 						NowProvider now = new NowProvider();
-						UInt64 endRunAbortingStatus = 2;
 
-						_jobDataAccessor.EndRun(now, endRunAbortingStatus);
+						_jobDataAccessor.EndRun(now, (ulong)JobStatus.RunAborted);
                         _reportGenerator.Generate();
 						ClearData();
 
@@ -645,8 +641,7 @@ namespace SharedCS.Scanner
 					NowProvider now = new NowProvider();
 
 					// Obvious really, but force the job to be complete in database.
-					UInt64 endRunCompletedStatus = 1;
-					_jobDataAccessor.EndRun(now, endRunCompletedStatus);
+					_jobDataAccessor.EndRun(now, (ulong)JobStatus.RunCompleted);
 
                     // User feeback... generate simple report.
                     _reportGenerator.Generate();

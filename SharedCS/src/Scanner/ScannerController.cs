@@ -223,7 +223,7 @@ namespace SharedCS.Scanner
         {
             string error_message = null;
             // Win32 error 5 is access denied; any other code is recorded as its number.
-            if ( 5 /* Access is denied */==  win32_error_code)
+            if ( (int)SharedCS.Win32FindFiles.Native.ERROR_CODE.ERROR_ACCESS_DENIED ==  win32_error_code)
             {
                 error_message = "Inaccessible directory: Access is denied";
             }

@@ -83,14 +83,14 @@ namespace SharedCS.Scanner.Model {
             foreach (ScannedFileStatus file in candidateFileList) {
                 // Only status 1 counts as a candidate. Any status above 1 is stored as already
                 // processed (2), so GetNextCandidateFile skips it. Status 0 stays unprocessed.
-                if (1 == file.Status) {
+                if ((long)FileCounterGroups.Groups.FilterSuccess == file.Status) {
                     candidateFileCount++;
                 }
                 InMemoryCandidateFile icf = new InMemoryCandidateFile {
                     SizeBefore = file.NXFileInfo.FileSize,
                     Path = file.NXFileInfo.FullName,
                     FilteredState = (ulong)file.Status,
-                    ProcessStatus = (ulong)(1 < file.Status ? 2 : 0),
+                    ProcessStatus = (ulong)((long)FileCounterGroups.Groups.FilterSuccess < file.Status ? ProcessState.Processed : ProcessState.Unprocessed),
                     AppStatus = 0,
                     SizeAfter = 0,
                     FileStartDatetime = "0001-01-01 00:00:00Z",
@@ -187,7 +187,7 @@ namespace SharedCS.Scanner.Model {
                 }
             }
             // calc files successfully processed
-            List<InMemoryCandidateFile> succeeded = _candidateFileList.Where(x => 1 == x.FilteredState && 2 == x.ProcessStatus && x.AppStatus == 0).ToList();
+            List<InMemoryCandidateFile> succeeded = _candidateFileList.Where(x => (ulong)FileCounterGroups.Groups.FilterSuccess == x.FilteredState && (ulong)ProcessState.Processed == x.ProcessStatus && x.AppStatus == 0).ToList();
             ulong optAfterCnt = (ulong)succeeded.Count();
             ulong optBeforeSize = (ulong)succeeded.Sum(x => (long)x.SizeBefore);
             ulong optAfterSize = (ulong)succeeded.Sum(x => (long)x.SizeAfter);
@@ -292,7 +292,7 @@ namespace SharedCS.Scanner.Model {
             ulong nextCandidateFileSizeBefore = 0;
             if (null != _candidateFileList) { // next unprocessed candidate file
                 for (int i = 0; i < _candidateFileList.Count; i++) {
-                    if (2 != _candidateFileList[i].ProcessStatus) {
+                    if ((ulong)ProcessState.Processed != _candidateFileList[i].ProcessStatus) {
                         nextCandidateFileId = (ulong)i;
                         nextCandidateFilePath = _candidateFileList[i].Path;
                         nextCandidateFileSizeBefore = _candidateFileList[i].SizeBefore;
@@ -322,7 +322,7 @@ namespace SharedCS.Scanner.Model {
                 icf.SizeAfter = after_size;
                 // Marking 2 is what removes the file from the unprocessed count and from
                 // GetNextCandidateFile.
-                icf.ProcessStatus = 2;
+                icf.ProcessStatus = (ulong)ProcessState.Processed;
                 // The end time is optional. With null it keeps its previous value, which starts as
                 // the year-0001 placeholder.
                 if (null != nowProviderEndDateTime) {
@@ -337,7 +337,7 @@ namespace SharedCS.Scanner.Model {
             long cnt = 0;
             if (null == _candidateFileList) { return cnt; }
             foreach (InMemoryCandidateFile icf in _candidateFileList) {
-                if (2 != icf.ProcessStatus) {
+                if ((ulong)ProcessState.Processed != icf.ProcessStatus) {
                     cnt++;
                 }
             }
@@ -361,10 +361,10 @@ namespace SharedCS.Scanner.Model {
             ulong numFilteredProcessed = 0;
             if (null != _candidateFileList) {
                 foreach (InMemoryCandidateFile icf in _candidateFileList) {
-                    if (1 == icf.FilteredState) { // candidate
+                    if ((ulong)FileCounterGroups.Groups.FilterSuccess == icf.FilteredState) { // candidate
                         numFilteredTotal++;
                     }
-                    if (1 == icf.FilteredState && 2 == icf.ProcessStatus) {
+                    if ((ulong)FileCounterGroups.Groups.FilterSuccess == icf.FilteredState && (ulong)ProcessState.Processed == icf.ProcessStatus) {
                         numFilteredProcessed++;
                     }
                 }
@@ -379,7 +379,7 @@ namespace SharedCS.Scanner.Model {
 
         private string GetOptStatusName(ulong process_status, ulong opt_status) {
             string OptStatus = null;
-            if (2 == process_status) {
+            if ((ulong)ProcessState.Processed == process_status) {
                 if (0 == opt_status) {
                     OptStatus = "Success";
                 } else {
