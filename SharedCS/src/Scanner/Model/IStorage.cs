@@ -51,7 +51,7 @@ namespace SharedCS.Scanner.Model
 
 		string GetSetting(string key);
 
-		void SetSetting(string key, string name);
+		void SetSetting(string key, string value);
 
 		void Clear();
 	} // End interface IStorage.

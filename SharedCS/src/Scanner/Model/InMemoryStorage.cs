@@ -167,13 +167,13 @@ namespace SharedCS.Scanner.Model {
             counters[candidateName].UpdateFileCount(candidateCnt);
             counters[candidateName].UpdateFileSize(candidateTotalSize);
             // calc subcounters
-            var processed = _candidateFileList.Select(x => x.AppStatus).Distinct();
-            Dictionary<long, string> AppCounterDict = new Dictionary<long, string>();
-            foreach (ulong p in processed) {
+            var appStatuses = _candidateFileList.Select(x => x.AppStatus).Distinct();
+            Dictionary<long, string> appStatusNames = new Dictionary<long, string>();
+            foreach (ulong appStatus in appStatuses) {
                 if (null != _customCounters) { 
-                    AppCounterDict[(long)p] = _customCounters.GetName((long)p, false, false); }
+                    appStatusNames[(long)appStatus] = _customCounters.GetName((long)appStatus, false, false); }
             }
-            foreach (KeyValuePair<long, string> entry in AppCounterDict) {
+            foreach (KeyValuePair<long, string> entry in appStatusNames) {
                 // AppStatus 0 covers both successes and files not yet processed, so it is left out
                 // here; the Optimized counters below count its processed candidates.
                 if (entry.Key != 0) {
@@ -378,19 +378,19 @@ namespace SharedCS.Scanner.Model {
         }
 
         private string GetOptStatusName(ulong process_status, ulong opt_status) {
-            string OptStatus = null;
+            string optStatusName = null;
             if ((ulong)ProcessState.Processed == process_status) {
                 if (0 == opt_status) {
-                    OptStatus = "Success";
+                    optStatusName = "Success";
                 } else {
                     // This needs _customCounters. Other processed statuses are named through it,
                     // unlike LogCounters, which checks it for null first.
-                    OptStatus = _customCounters.GetName((long)opt_status, false, false);
+                    optStatusName = _customCounters.GetName((long)opt_status, false, false);
                 }
             } else {
-                OptStatus = "NotProcessed";
+                optStatusName = "NotProcessed";
             }
-            return OptStatus;
+            return optStatusName;
         }
         
         public List<InMemoryCandidateFile> GetCandidateFileResults() {

@@ -143,14 +143,14 @@ namespace SharedCS.Scanner.Model
     {
       lock(_db.LockObj) 
       {
-        ulong event_name_id = 0;
+        ulong event_name_count = 0;
         using(var cmd = _db.Connection.CreateCommand()) 
         {
           cmd.CommandText = @"SELECT COUNT(*) FROM JobEventNames";
-          event_name_id = Convert.ToUInt64(cmd.ExecuteScalar());
+          event_name_count = Convert.ToUInt64(cmd.ExecuteScalar());
         }
 
-        return event_name_id != 0;
+        return event_name_count != 0;
       }
     }
 

@@ -869,8 +869,8 @@ namespace SharedCS.Scanner.Model
 
                     ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@idx", _stackSize - 1);
 
-                    object obj = cmd.ExecuteScalar();
-                    returnValue = obj != null ? obj.ToString() : null;
+                    object pathValue = cmd.ExecuteScalar();
+                    returnValue = pathValue != null ? pathValue.ToString() : null;
 
                     // The delete and decrement happen only when a row existed, so an empty stack
                     // leaves the cache at 0.
@@ -899,8 +899,8 @@ namespace SharedCS.Scanner.Model
                     cmd.CommandText = "SELECT path FROM ScanDirectoryStack WHERE idx = @idx";
                     ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@idx", _stackSize - 1);
 
-                    object obj = cmd.ExecuteScalar();
-                    returnValue = obj != null ? obj.ToString() : null;
+                    object pathValue = cmd.ExecuteScalar();
+                    returnValue = pathValue != null ? pathValue.ToString() : null;
                 }
 
                 return returnValue;
@@ -1129,7 +1129,7 @@ namespace SharedCS.Scanner.Model
                 using (IDbCommand cmd = _db.Connection.CreateCommand())
                 {
                     // Has no ORDER BY, so which pending row comes back is up to SQLite.
-                    cmd.CommandText = cmd.CommandText = @"SELECT CandidateFileVector.id , path , size_before 
+                    cmd.CommandText = @"SELECT CandidateFileVector.id , path , size_before 
             FROM CandidateFileVector 
             INNER JOIN Paths ON CandidateFileVector.path_id = Paths.id 
             WHERE filtered_state = @filtered_state and process_status <> @process_status 
@@ -1295,7 +1295,7 @@ namespace SharedCS.Scanner.Model
                 ulong job_id = GetLatestJobId();
 
                 ulong originalBytesRead = 0;
-                ulong restoreReadOnlyAttributeOriginalBytesRead = 0;
+                ulong optBytesCreated = 0;
                 ulong totalOrignalBytesRead = 0;
                 ulong totalOptBytesCreated = 0;
 
@@ -1320,26 +1320,26 @@ namespace SharedCS.Scanner.Model
                     ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@filtered_state", FileCounterGroups.Groups.FilterSuccess);
                     ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@process_status", ProcessState.Processed);
                     ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@opt_status", _customCounters.ReadOnlyRestoreFailedValue());
-                    object ret1 = cmd.ExecuteScalar();
-                    originalBytesRead = (typeof(DBNull) == ret1.GetType()) ? 0 : Convert.ToUInt64(ret1);
+                    object runOriginalSum = cmd.ExecuteScalar();
+                    originalBytesRead = (typeof(DBNull) == runOriginalSum.GetType()) ? 0 : Convert.ToUInt64(runOriginalSum);
 
                     // The after-size query is skipped when nothing was optimized, since its sum
                     // would also be empty.
                     if (0 < originalBytesRead)
                     {
-                        // The variable restoreReadOnlyAttributeOriginalBytesRead receives the
+                        // The variable optBytesCreated receives the
                         // summed after_size of the same rows.
                         cmd.CommandText = "SELECT SUM(after_size) FROM CandidateFileVector WHERE run_id = @run_id and filtered_state = @filtered_state and  process_status = @process_status and (opt_status = 0 OR opt_status = @opt_status)";
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@run_id", job_id);
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@filtered_state", FileCounterGroups.Groups.FilterSuccess);
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@process_status", ProcessState.Processed);
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@opt_status", _customCounters.ReadOnlyRestoreFailedValue());
-                        object ret2 = cmd.ExecuteScalar();
-                        restoreReadOnlyAttributeOriginalBytesRead = (typeof(DBNull) == ret2.GetType()) ? 0 : Convert.ToUInt64(ret2);
+                        object runAfterSum = cmd.ExecuteScalar();
+                        optBytesCreated = (typeof(DBNull) == runAfterSum.GetType()) ? 0 : Convert.ToUInt64(runAfterSum);
                     }
                     else
                     {
-                        restoreReadOnlyAttributeOriginalBytesRead = 0;
+                        optBytesCreated = 0;
                     }
 
                     // No run_id filter here, so this total covers every run in the database.
@@ -1347,8 +1347,8 @@ namespace SharedCS.Scanner.Model
                     ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@filtered_state", FileCounterGroups.Groups.FilterSuccess);
                     ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@process_status", ProcessState.Processed);
                     ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@opt_status", _customCounters.ReadOnlyRestoreFailedValue());
-                    object ret3 = cmd.ExecuteScalar();
-                    totalOrignalBytesRead = (typeof(DBNull) == ret3.GetType()) ? 0 : Convert.ToUInt64(ret3);
+                    object totalOriginalSum = cmd.ExecuteScalar();
+                    totalOrignalBytesRead = (typeof(DBNull) == totalOriginalSum.GetType()) ? 0 : Convert.ToUInt64(totalOriginalSum);
 
                     if (0 < totalOrignalBytesRead)
                     {
@@ -1357,8 +1357,8 @@ namespace SharedCS.Scanner.Model
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@filtered_state", FileCounterGroups.Groups.FilterSuccess);
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@process_status", ProcessState.Processed);
                         ((SQLiteParameterCollection)cmd.Parameters).AddWithValue("@opt_status", _customCounters.ReadOnlyRestoreFailedValue());
-                        object ret4 = cmd.ExecuteScalar();
-                        totalOptBytesCreated = (typeof(DBNull) == ret4.GetType()) ? 0 : Convert.ToUInt64(ret4);
+                        object totalAfterSum = cmd.ExecuteScalar();
+                        totalOptBytesCreated = (typeof(DBNull) == totalAfterSum.GetType()) ? 0 : Convert.ToUInt64(totalAfterSum);
                     }
                     else
                     {
@@ -1374,11 +1374,11 @@ namespace SharedCS.Scanner.Model
                 // Saved bytes are before minus after, clamped at 0 so the unsigned subtraction
                 // cannot wrap. For example, 1000 before and 700 after gives 300, while 700 before
                 // and 1000 after gives 0.
-                ulong origBytes = originalBytesRead < restoreReadOnlyAttributeOriginalBytesRead ? 0 : originalBytesRead - restoreReadOnlyAttributeOriginalBytesRead;
-                ret.Add(origBytes);
+                ulong savedBytes = originalBytesRead < optBytesCreated ? 0 : originalBytesRead - optBytesCreated;
+                ret.Add(savedBytes);
 
-                ulong optBytes = totalOrignalBytesRead < totalOptBytesCreated ? 0 : totalOrignalBytesRead - totalOptBytesCreated;
-                ret.Add(optBytes);
+                ulong totalSavedBytes = totalOrignalBytesRead < totalOptBytesCreated ? 0 : totalOrignalBytesRead - totalOptBytesCreated;
+                ret.Add(totalSavedBytes);
                 return ret;
             }
         }
