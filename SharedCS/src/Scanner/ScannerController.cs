@@ -115,14 +115,14 @@ namespace SharedCS.Scanner
                 long semPrevCount = 0;
                 NXLogger.LogDebug($"Scanning directory: {dirPath}");
 
-                UInt64 numDirsAdded = scanner.ScanDirectory( dirPath);
+                UInt64 numCandidateFilesAdded = scanner.ScanDirectory( dirPath);
 
-                if( 0 < numDirsAdded )
+                if( 0 < numCandidateFilesAdded )
                 {
-                    // One release per directory count returned; the cast overflows for counts
+                    // One release per candidate file added; the cast overflows for counts
                     // above Int32.MaxValue.
-                    semPrevCount = _scanPresenter.AppSemaphore.Release( (int)numDirsAdded);
-                    NXLogger.LogDebug($"Bumping Semaphore by {numDirsAdded}, previous count {semPrevCount}");
+                    semPrevCount = _scanPresenter.AppSemaphore.Release( (int)numCandidateFilesAdded);
+                    NXLogger.LogDebug($"Bumping Semaphore by {numCandidateFilesAdded}, previous count {semPrevCount}");
                 }
 
                 // Cancellation is checked only after a directory has been fully reported, so no
