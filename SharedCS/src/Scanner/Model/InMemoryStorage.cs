@@ -83,14 +83,14 @@ namespace SharedCS.Scanner.Model {
             foreach (ScannedFileStatus file in candidateFileList) {
                 // Only status 1 counts as a candidate. Any status above 1 is stored as already
                 // processed (2), so GetNextCandidateFile skips it. Status 0 stays unprocessed.
-                if (1 == file.Status) {
+                if ((long)FileCounterGroups.Groups.FilterSuccess == file.Status) {
                     candidateFileCount++;
                 }
                 InMemoryCandidateFile icf = new InMemoryCandidateFile {
                     SizeBefore = file.NXFileInfo.FileSize,
                     Path = file.NXFileInfo.FullName,
                     FilteredState = (ulong)file.Status,
-                    ProcessStatus = (ulong)(1 < file.Status ? 2 : 0),
+                    ProcessStatus = (ulong)((long)FileCounterGroups.Groups.FilterSuccess < file.Status ? ProcessState.Processed : ProcessState.Unprocessed),
                     AppStatus = 0,
                     SizeAfter = 0,
                     FileStartDatetime = "0001-01-01 00:00:00Z",
@@ -118,7 +118,7 @@ namespace SharedCS.Scanner.Model {
             foreach (KeyValuePair<string, IFileCounters> entry in counters) {
                 if (null != _allFileCounters && !_allFileCounters.Keys.Contains(entry.Key)) {
                     // grouping not found, first insert so add new
-                    _allFileCounters[entry.Key] = (IFileCounters)new FileCounters(entry.Key);
+                    _allFileCounters[entry.Key] = new FileCounters(entry.Key);
                 }
                 if (null != _allFileCounters && _allFileCounters.Keys.Contains(entry.Key)) {
                     // grouping found so update the count and the size values
@@ -163,17 +163,17 @@ namespace SharedCS.Scanner.Model {
             // back to ulong.
             ulong candidateTotalSize = (ulong)_candidateFileList.Sum(x => (long)x.SizeBefore);
             string candidateName = FileCounterGroups.Groups.Candidate.ToString();
-            counters[candidateName] = (IFileCounters)new FileCounters(candidateName);
+            counters[candidateName] = new FileCounters(candidateName);
             counters[candidateName].UpdateFileCount(candidateCnt);
             counters[candidateName].UpdateFileSize(candidateTotalSize);
             // calc subcounters
-            var processed = _candidateFileList.Select(x => x.AppStatus).Distinct();
-            Dictionary<long, string> AppCounterDict = new Dictionary<long, string>();
-            foreach (ulong p in processed) {
+            var appStatuses = _candidateFileList.Select(x => x.AppStatus).Distinct();
+            Dictionary<long, string> appStatusNames = new Dictionary<long, string>();
+            foreach (ulong appStatus in appStatuses) {
                 if (null != _customCounters) { 
-                    AppCounterDict[(long)p] = _customCounters.GetName((long)p, false, false); }
+                    appStatusNames[(long)appStatus] = _customCounters.GetName((long)appStatus, false, false); }
             }
-            foreach (KeyValuePair<long, string> entry in AppCounterDict) {
+            foreach (KeyValuePair<long, string> entry in appStatusNames) {
                 // AppStatus 0 covers both successes and files not yet processed, so it is left out
                 // here; the Optimized counters below count its processed candidates.
                 if (entry.Key != 0) {
@@ -181,20 +181,20 @@ namespace SharedCS.Scanner.Model {
                         _candidateFileList.Where(x => (long)x.AppStatus == entry.Key).ToList();
                     ulong count = (ulong)optResults.Count();
                     ulong totalSize = (ulong)optResults.Sum(x => (long)x.SizeBefore);
-                    counters[entry.Value] = (IFileCounters)new FileCounters(entry.Value);
+                    counters[entry.Value] = new FileCounters(entry.Value);
                     counters[entry.Value].UpdateFileCount(count);
                     counters[entry.Value].UpdateFileSize(totalSize);
                 }
             }
             // calc files successfully processed
-            List<InMemoryCandidateFile> succeeded = _candidateFileList.Where(x => 1 == x.FilteredState && 2 == x.ProcessStatus && x.AppStatus == 0).ToList();
+            List<InMemoryCandidateFile> succeeded = _candidateFileList.Where(x => (ulong)FileCounterGroups.Groups.FilterSuccess == x.FilteredState && (ulong)ProcessState.Processed == x.ProcessStatus && x.AppStatus == 0).ToList();
             ulong optAfterCnt = (ulong)succeeded.Count();
             ulong optBeforeSize = (ulong)succeeded.Sum(x => (long)x.SizeBefore);
             ulong optAfterSize = (ulong)succeeded.Sum(x => (long)x.SizeAfter);
-            counters["OptimizedAfterCounts"] = (IFileCounters)new FileCounters("OptimizedAfterCounts");
+            counters["OptimizedAfterCounts"] = new FileCounters("OptimizedAfterCounts");
             counters["OptimizedAfterCounts"].UpdateFileCount(optAfterCnt);
             counters["OptimizedAfterCounts"].UpdateFileSize(optAfterSize);
-            counters["OptimizedBeforeCounts"] = (IFileCounters)new FileCounters("OptimizedBeforeCounts");
+            counters["OptimizedBeforeCounts"] = new FileCounters("OptimizedBeforeCounts");
             counters["OptimizedBeforeCounts"].UpdateFileCount(optAfterCnt);
             counters["OptimizedBeforeCounts"].UpdateFileSize(optBeforeSize);
             // calc non-candidates
@@ -204,11 +204,11 @@ namespace SharedCS.Scanner.Model {
                 IFileCounters nonCandidateCounter = _allFileCounters[nonCandidateName];
                 ulong nonCandidateSize = nonCandidateCounter.TotalFileSize;
                 ulong nonCandidateCount = nonCandidateCounter.TotalFileCount;
-                counters[nonCandidateName] = (IFileCounters)new FileCounters(nonCandidateName);
+                counters[nonCandidateName] = new FileCounters(nonCandidateName);
                 counters[nonCandidateName].UpdateFileCount(nonCandidateCount);
                 counters[nonCandidateName].UpdateFileSize(nonCandidateSize);
             } else {
-                counters[nonCandidateName] = (IFileCounters)new FileCounters(nonCandidateName);
+                counters[nonCandidateName] = new FileCounters(nonCandidateName);
                 counters[nonCandidateName].UpdateFileCount(0);
                 counters[nonCandidateName].UpdateFileSize(0);
             }
@@ -292,7 +292,7 @@ namespace SharedCS.Scanner.Model {
             ulong nextCandidateFileSizeBefore = 0;
             if (null != _candidateFileList) { // next unprocessed candidate file
                 for (int i = 0; i < _candidateFileList.Count; i++) {
-                    if (2 != _candidateFileList[i].ProcessStatus) {
+                    if ((ulong)ProcessState.Processed != _candidateFileList[i].ProcessStatus) {
                         nextCandidateFileId = (ulong)i;
                         nextCandidateFilePath = _candidateFileList[i].Path;
                         nextCandidateFileSizeBefore = _candidateFileList[i].SizeBefore;
@@ -322,7 +322,7 @@ namespace SharedCS.Scanner.Model {
                 icf.SizeAfter = after_size;
                 // Marking 2 is what removes the file from the unprocessed count and from
                 // GetNextCandidateFile.
-                icf.ProcessStatus = 2;
+                icf.ProcessStatus = (ulong)ProcessState.Processed;
                 // The end time is optional. With null it keeps its previous value, which starts as
                 // the year-0001 placeholder.
                 if (null != nowProviderEndDateTime) {
@@ -337,7 +337,7 @@ namespace SharedCS.Scanner.Model {
             long cnt = 0;
             if (null == _candidateFileList) { return cnt; }
             foreach (InMemoryCandidateFile icf in _candidateFileList) {
-                if (2 != icf.ProcessStatus) {
+                if ((ulong)ProcessState.Processed != icf.ProcessStatus) {
                     cnt++;
                 }
             }
@@ -361,10 +361,10 @@ namespace SharedCS.Scanner.Model {
             ulong numFilteredProcessed = 0;
             if (null != _candidateFileList) {
                 foreach (InMemoryCandidateFile icf in _candidateFileList) {
-                    if (1 == icf.FilteredState) { // candidate
+                    if ((ulong)FileCounterGroups.Groups.FilterSuccess == icf.FilteredState) { // candidate
                         numFilteredTotal++;
                     }
-                    if (1 == icf.FilteredState && 2 == icf.ProcessStatus) {
+                    if ((ulong)FileCounterGroups.Groups.FilterSuccess == icf.FilteredState && (ulong)ProcessState.Processed == icf.ProcessStatus) {
                         numFilteredProcessed++;
                     }
                 }
@@ -378,19 +378,19 @@ namespace SharedCS.Scanner.Model {
         }
 
         private string GetOptStatusName(ulong process_status, ulong opt_status) {
-            string OptStatus = null;
-            if (2 == process_status) {
+            string optStatusName = null;
+            if ((ulong)ProcessState.Processed == process_status) {
                 if (0 == opt_status) {
-                    OptStatus = "Success";
+                    optStatusName = "Success";
                 } else {
                     // This needs _customCounters. Other processed statuses are named through it,
                     // unlike LogCounters, which checks it for null first.
-                    OptStatus = _customCounters.GetName((long)opt_status, false, false);
+                    optStatusName = _customCounters.GetName((long)opt_status, false, false);
                 }
             } else {
-                OptStatus = "NotProcessed";
+                optStatusName = "NotProcessed";
             }
-            return OptStatus;
+            return optStatusName;
         }
         
         public List<InMemoryCandidateFile> GetCandidateFileResults() {
