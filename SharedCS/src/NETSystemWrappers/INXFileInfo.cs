@@ -9,8 +9,8 @@ namespace SharedCS.NETSystemWrappers
         string      FullName { get; }
         ulong        FileSize { get; }
         /// <summary>
-        /// Flags deduplicated files, which the scan can treat differently.
+        /// Flags reparse points other than deduplicated files, which the scan skips.
         /// </summary>
-        bool        HasReparseTagDedup { get; }
+        bool        IsNonDedupReparsePoint { get; }
     }
 }

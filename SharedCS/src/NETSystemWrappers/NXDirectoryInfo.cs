@@ -179,10 +179,10 @@ namespace SharedCS.NETSystemWrappers
                             // True only for a reparse point whose reserved tag lacks the dedup
                             // bits. Deduplicated files are therefore reported as false, like
                             // ordinary files.
-                            bool reparseTagDedup = ((findData.dwFileAttributes & FileAttributes.ReparsePoint) != 0) &&  // Dedup handling: Ignore reparsepoints except file tagged as ReparseTagDedup
+                            bool nonDedupReparsePoint = ((findData.dwFileAttributes & FileAttributes.ReparsePoint) != 0) &&  // Dedup handling: Ignore reparsepoints except file tagged as ReparseTagDedup
                                  !((findData.dwReserved0 & (long)SharedCS.Win32FindFiles.Native.ReparseTag.ReparseTagDedup) == (long)SharedCS.Win32FindFiles.Native.ReparseTag.ReparseTagDedup);
                             // NOTE: Remove long path prefix modifies the file path (ReconcileFolderFixup())
-                            NXFileInfo subfile = new NXFileInfo(BasicPathUtils.RemoveLongPathPrefix(fullpath), fileSize, reparseTagDedup);
+                            NXFileInfo subfile = new NXFileInfo(BasicPathUtils.RemoveLongPathPrefix(fullpath), fileSize, nonDedupReparsePoint);
                             subFiles.Add(subfile);
                         }
                     } while (SharedCS.Win32FindFiles.Native.FindNextFile(findHandle, out findData));

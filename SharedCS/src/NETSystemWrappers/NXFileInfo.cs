@@ -11,7 +11,7 @@ namespace SharedCS.NETSystemWrappers
         #region Class Props
 
         protected string _fullName;
-        protected bool _reparseTagDedup;
+        protected bool _nonDedupReparsePoint;
         protected ulong _fileSize;
 
         #region getters and setter
@@ -46,24 +46,24 @@ namespace SharedCS.NETSystemWrappers
         }
 
         /// <summary>
-        /// Gets whether the file has reparse tag of dedup on Windows Server 2012
+        /// Gets whether the file is a reparse point without the dedup tag of Windows Server 2012
         /// </summary>
-        public bool HasReparseTagDedup
+        public bool IsNonDedupReparsePoint
         {
             // Holds the value computed during enumeration: true for a reparse point not tagged as
             // dedup, false otherwise.
-            get { return _reparseTagDedup; }
+            get { return _nonDedupReparsePoint; }
         }
         #endregion
         #endregion Class Props
 
         /// <param name="fullName">The file path</param>
         /// <param name="fileSize">The size of file, optimization to avoid access the file</param>
-        public NXFileInfo(string fullName, ulong fileSize, bool reparseTag)
+        public NXFileInfo(string fullName, ulong fileSize, bool nonDedupReparsePoint)
         {
             this._fullName = fullName;
             this._fileSize = fileSize;
-            this._reparseTagDedup = reparseTag;
+            this._nonDedupReparsePoint = nonDedupReparsePoint;
         }
     }
 }

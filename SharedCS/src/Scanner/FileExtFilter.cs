@@ -47,9 +47,9 @@ namespace SharedCS.Scanner
         public virtual bool UseFile(INXFileInfo file)
         {
             // if possible never process these reparse tag type files because dont know file size
-            if (file.HasReparseTagDedup)
+            if (file.IsNonDedupReparsePoint)
             {
-                // Files with a dedup reparse tag are rejected before the extension is considered.
+                // Reparse points without the dedup tag are rejected before the extension is considered.
                 return false;
             }
 
